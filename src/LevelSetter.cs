@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using weldarex;
+
+public class LevelSetter : MonoBehaviour {
+
+    Text m_ScoreText;
+
+    void Awake()
+    {
+        m_ScoreText = transform.GetChildComponent<Text>("Text");
+    }
+
+	// Use this for initialization
+	void Start () {
+        // The board shows 0 until SetLevel is called.
+        SetLevel(0);
+	}
+
+    public void SetLevel(int Level)
+    {
+        string score = Level.ToString();
+        m_ScoreText.text = score;
+    }
+}
