@@ -628,7 +628,7 @@ public class GameManager : MonoBehaviour
 					for (int i = 0; i < TargetNum; i++) 
 					{
 
-						int OutBox = Random.Range (1, 9);
+						OutBox = Random.Range (1, 9);
 						while (OutX.Contains (OutBox)) 
 						{
 							OutBox = Random.Range (1, 9);
@@ -648,7 +648,7 @@ public class GameManager : MonoBehaviour
                     for (int i = 0; i < TargetNum; i++)
                     {
 
-                        int OutBox = Random.Range(1, 9);
+                        OutBox = Random.Range(1, 9);
                         while (OutX.Contains(OutBox))
                         {
                             OutBox = Random.Range(1, 9);
@@ -744,7 +744,7 @@ public class GameManager : MonoBehaviour
                     for (int i = 0; i < TargetNum; i++)
                     {
 
-                        int OutBox = Random.Range(1, 9);
+                        OutBox = Random.Range(1, 9);
                         while (OutX.Contains(OutBox))
                         {
                             OutBox = Random.Range(1, 9);

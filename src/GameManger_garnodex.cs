@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
