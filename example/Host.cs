@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -149,6 +150,7 @@ namespace Example
                 case "show":
                     var go = Named(arg);
                     output.WriteLine("  " + GameObjectUtils.GetFullName(go) + ": " + Describe(go, true));
+                    foreach (var field in Fields(go)) output.WriteLine("    " + field);
                     break;
                 case "prefs":
                     foreach (var p in PlayerPrefs.All) output.WriteLine("  " + p.Key + " = " + p.Value);
@@ -195,7 +197,24 @@ namespace Example
             {
                 yield return Pair("pos", V(go.transform.position));
                 yield return Pair("scale", V(go.transform.localScale));
+                yield return Pair("rot", V(Round(go.transform.eulerAngles)));
             }
+        }
+
+        /// <summary>Whole degrees, 360 shown as 0.</summary>
+        static Vector3 Round(Vector3 e)
+        {
+            return new Vector3(Mathf.Round(e.x) % 360, Mathf.Round(e.y) % 360, Mathf.Round(e.z) % 360);
+        }
+
+        /// <summary>The scripts' plain fields (numbers, flags, names), for "show".</summary>
+        static IEnumerable<string> Fields(GameObject go)
+        {
+            foreach (var mb in go.GetComponents<MonoBehaviour>())
+                for (var t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string))
+                            yield return mb.GetType().Name + "." + f.Name + "=" + f.GetValue(mb);
         }
 
         static KeyValuePair<string, string> Pair(string k, string v) { return new KeyValuePair<string, string>(k, v); }
@@ -231,7 +250,7 @@ namespace Example
                 string prop = p.Key.Substring(obj.Length + 1);
                 bool isNew = !screen.ContainsKey(obj + "|active");
                 if (screen.TryGetValue(p.Key, out var old) && old == p.Value) continue;
-                if (isNew && (prop == "pos" || prop == "scale") && !obj.Contains("(Clone)")) continue;
+                if (isNew && (prop == "pos" || prop == "scale" || prop == "rot") && !obj.Contains("(Clone)")) continue;
                 if (isNew && !Interesting(prop, p.Value)) continue;
                 if (!lines.ContainsKey(obj)) lines[obj] = new List<string>();
                 lines[obj].Add(prop + "=" + p.Value);
@@ -256,7 +275,7 @@ namespace Example
                 case "fill": case "alpha": case "group alpha": return value != "1.00";
                 case "image": return value == "off";
                 case "digit": case "anim": return value != "" && value != " ";
-                case "pos": case "scale": return true;
+                case "pos": case "scale": case "rot": return true;
                 default: return value == "off";
             }
         }

@@ -1,0 +1,42 @@
+using Oculus.Platform;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class SplashTests
+    {
+        [Fact]
+        public void LogoFadesInAndOutThenTheMenuIsAskedFor()
+        {
+            string trace = Play.Run("Splash", "wait 1\nwait 1\nwait 1\nwait 2\nwait 1.1");
+            Assert.Contains("Canvas/Logo: alpha=0.00", trace);
+            Assert.Contains("Canvas/Logo: alpha=1.00", trace);
+            Assert.Contains("Canvas/Logo: alpha=0.50", trace);
+            Assert.Contains("MainMenu_garnodex", trace);
+            Assert.False(PlayerPrefs.HasKey("levelUnlocked_2"));
+            Assert.Equal(0, PlayerPrefs.GetInt("itemQuantity_1"));
+        }
+
+        [Fact]
+        public void OwnedPurchasesAreRestored()
+        {
+            Play.Run("Splash", "wait 0.1", () =>
+            {
+                IAPStandIn.MarkPaid("com.Cyvolin.HeadMaster1", false);
+                IAPStandIn.MarkPaid("com.Cyvolin.HeadMaster8", true);
+            });
+            Assert.Equal(1, PlayerPrefs.GetInt("levelUnlocked_2"));
+            Assert.Equal(3, PlayerPrefs.GetInt("itemQuantity_1"));
+            Assert.True(csGameSettings.itemsNotDelivered);
+        }
+
+        [Fact]
+        public void LoadingCountsToAHundredThenLoadsTheLevel()
+        {
+            string trace = Play.Run("Loading", "wait 2.2\nshow Loading", () => PlayerPrefs.SetString("LevelLoaded", "Level_1_1"));
+            Assert.Contains("Loading._nowprocess=100", trace);
+            Assert.Contains("Football: rot=", trace);
+        }
+    }
+}
