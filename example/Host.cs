@@ -18,6 +18,7 @@ namespace Example
         readonly TextWriter output;
         Dictionary<string, string> screen = new Dictionary<string, string>();
         IDictionary<string, string> prefs = new Dictionary<string, string>();
+        string shownScene;
 
         /// <summary>The head: the scene's camera object, turned by "look".</summary>
         public static Transform Head;
@@ -26,6 +27,7 @@ namespace Example
         {
             this.output = output;
             Engine.Reset();
+            StaticState.Restore();
             OVRTouchpad.Reset();
             Oculus.Platform.IAPStandIn.Reset();
             UnityEngine.Random.InitState(1);
@@ -39,9 +41,9 @@ namespace Example
         public void Start(string scene)
         {
             scene = scene ?? Engine.BuildList[0];
+            prefs = PlayerPrefs.All;
             if (Scenes.IsLevel(scene)) Engine.Load("court2", false);
             Engine.Load(scene, Scenes.IsLevel(scene));
-            prefs = PlayerPrefs.All;
             Engine.Frame(FrameTime);
             PrintChanges();
         }
@@ -195,9 +197,9 @@ namespace Example
             }
             if (all)
             {
-                yield return Pair("pos", V(go.transform.position));
+                yield return Pair("pos", V(go.transform.localPosition));
                 yield return Pair("scale", V(go.transform.localScale));
-                yield return Pair("rot", V(Round(go.transform.eulerAngles)));
+                yield return Pair("rot", V(Round(go.transform.localEulerAngles)));
             }
         }
 
@@ -242,6 +244,9 @@ namespace Example
         /// <summary>Prints what changed since the last command; a new object shows only what is not plain.</summary>
         void PrintChanges()
         {
+            // A new scene starts a new screen: what went with the old one is not listed.
+            if (Engine.ActiveScene != shownScene) screen = new Dictionary<string, string>();
+            shownScene = Engine.ActiveScene;
             var now = Snapshot();
             var lines = new SortedDictionary<string, List<string>>(StringComparer.Ordinal);
             foreach (var p in now)
@@ -252,11 +257,13 @@ namespace Example
                 if (screen.TryGetValue(p.Key, out var old) && old == p.Value) continue;
                 if (isNew && (prop == "pos" || prop == "scale" || prop == "rot") && !obj.Contains("(Clone)")) continue;
                 if (isNew && !Interesting(prop, p.Value)) continue;
+                if (isNew && prop == "active" && Hidden(now, obj)) continue;
                 if (!lines.ContainsKey(obj)) lines[obj] = new List<string>();
                 lines[obj].Add(prop + "=" + p.Value);
             }
-            foreach (var gone in screen.Keys.Where(k => k.EndsWith("|active") && !now.ContainsKey(k)))
-                lines[gone.Substring(0, gone.Length - 7)] = new List<string> { "destroyed" };
+            foreach (var gone in screen.Keys.Where(k => k.EndsWith("|active") && !now.ContainsKey(k)).Select(k => k.Substring(0, k.Length - 7)))
+                if (gone.LastIndexOf('/') < 0 || now.ContainsKey(gone.Substring(0, gone.LastIndexOf('/')) + "|active"))
+                    lines[gone] = new List<string> { "destroyed" };
             foreach (var l in lines) output.WriteLine("  " + l.Key + ": " + string.Join(" ", l.Value));
             screen = now;
             var prefsNow = PlayerPrefs.All;
@@ -264,6 +271,13 @@ namespace Example
                 if (!prefs.TryGetValue(p.Key, out var old) || old != p.Value) output.WriteLine("  pref " + p.Key + " = " + p.Value);
             foreach (var k in prefs.Keys.Where(k => !prefsNow.ContainsKey(k))) output.WriteLine("  pref " + k + " deleted");
             prefs = prefsNow;
+        }
+
+        /// <summary>Under an inactive parent: the parent's line says it.</summary>
+        static bool Hidden(Dictionary<string, string> shot, string obj)
+        {
+            int slash = obj.LastIndexOf('/');
+            return slash > 0 && (!shot.TryGetValue(obj.Substring(0, slash) + "|active", out var a) || a == "off" || Hidden(shot, obj.Substring(0, slash)));
         }
 
         static bool Interesting(string prop, string value)

@@ -14,6 +14,7 @@ namespace Example
             Engine.BuildList.AddRange(new[] { "Splash", "court2", "court2", "Road" });
             Engine.RegisterScene("Splash", Splash);
             Engine.RegisterScene("Loading", Loading);
+            Engine.RegisterScene("MainMenu_garnodex", MainMenu);
         }
 
         public static bool IsLevel(string name) { return Regex.IsMatch(name ?? "", @"^Level_[1-6]_[1-3]$"); }

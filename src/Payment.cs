@@ -128,11 +128,13 @@ public class Payment : MonoBehaviour {
 	{
 		// Subscribe and unsubscribe in pairs so a disabled object receives no callbacks.
 		csIAP.LaunchCheckoutFlowCallback += LaunchCheckoutFlowCallback;
+		csIAP.GetViewerPurchasesCallback += GetViewerPurchasesCallback;
 	}
 
 	void OnDisable()
 	{
 		csIAP.LaunchCheckoutFlowCallback -= LaunchCheckoutFlowCallback;
+		csIAP.GetViewerPurchasesCallback -= GetViewerPurchasesCallback;
 	}
 
 	void Awake()

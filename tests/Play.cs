@@ -8,17 +8,33 @@ using Xunit;
 
 namespace Tests
 {
-    public static class Play
+    public class Play
     {
-        /// <summary>A fresh host with its own prefs file: loads the scene and runs the commands.</summary>
-        public static string Run(string scene, string commands, Action before = null)
+        readonly StringWriter output = new StringWriter();
+        readonly Host host;
+        int read;
+
+        /// <summary>A fresh host with its own prefs file; before runs ahead of the scene load.</summary>
+        public Play(string scene, Action before = null)
         {
-            var output = new StringWriter();
-            var host = new Host(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"), output);
+            host = new Host(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"), output);
             before?.Invoke();
             host.Start(scene);
+        }
+
+        /// <summary>Runs the commands and returns the trace they printed.</summary>
+        public string Do(string commands)
+        {
             host.Run(commands);
-            return output.ToString();
+            string all = output.ToString();
+            string added = all.Substring(read);
+            read = all.Length;
+            return added;
+        }
+
+        public static string Run(string scene, string commands, Action before = null)
+        {
+            return new Play(scene, before).Do(commands);
         }
     }
 }

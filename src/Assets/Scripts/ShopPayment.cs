@@ -169,12 +169,14 @@ namespace Assets.Scripts
             // or consume results.
             csIAP.ConsumePurchaseCallback += ConsumePurchaseCallback;
             csIAP.LaunchCheckoutFlowCallback += LaunchCheckoutFlowCallback;
+            csIAP.GetViewerPurchasesCallback += GetViewerPurchasesCallback;
 	    }
 
 	    private void OnDisable()
 	    {
             csIAP.ConsumePurchaseCallback -= ConsumePurchaseCallback;
             csIAP.LaunchCheckoutFlowCallback -= LaunchCheckoutFlowCallback;
+            csIAP.GetViewerPurchasesCallback -= GetViewerPurchasesCallback;
         }
 
 	    private void LaunchCheckoutFlowCallback(RequestState arg1, Purchase arg2, string arg3)
