@@ -90,11 +90,7 @@ namespace Example
                     for (float left = Number(arg); left > 1e-4f && !Engine.QuitRequested; left -= 0.5f)
                     {
                         Frames(Math.Min(left, 0.5f));
-                        if (left > 0.5f + 1e-4f)
-                        {
-                            output.WriteLine("  @" + F(Time.realtimeSinceStartup, "0.0") + "s");
-                            PrintChanges();
-                        }
+                        if (left > 0.5f + 1e-4f) PrintChanges("@" + F(Time.realtimeSinceStartup, "0.0") + "s");
                     }
                     break;
                 case "look":
@@ -188,8 +184,10 @@ namespace Example
                 {
                     if (all || image.fillAmount != 1f) yield return Pair("fill", F(image.fillAmount, "0.00"));
                     if (all || !image.enabled) yield return Pair("image", image.enabled ? "on" : "off");
+                    if (all || image.color.a != 1f) yield return Pair("tint", F(image.color.a, "0.00"));
                 }
                 else if (c is CanvasRenderer cr && (all || cr.GetAlpha() != 1f)) yield return Pair("alpha", F(cr.GetAlpha(), "0.00"));
+                else if (c is SpriteRenderer sprite && (all || sprite.color.a != 1f)) yield return Pair("alpha", F(sprite.color.a, "0.00"));
                 else if (c is CanvasGroup group && (all || group.alpha != 1f)) yield return Pair("group alpha", F(group.alpha, "0.00"));
                 else if (c is weldarex.Display7Seg seg) yield return Pair("digit", seg.shownChar.ToString());
                 else if (c is Animator anim && (all || anim.state != "")) yield return Pair("anim", anim.state);
@@ -242,7 +240,7 @@ namespace Example
         }
 
         /// <summary>Prints what changed since the last command; a new object shows only what is not plain.</summary>
-        void PrintChanges()
+        void PrintChanges(string heading = null)
         {
             // A new scene starts a new screen: what went with the old one is not listed.
             if (Engine.ActiveScene != shownScene) screen = new Dictionary<string, string>();
@@ -264,6 +262,7 @@ namespace Example
             foreach (var gone in screen.Keys.Where(k => k.EndsWith("|active") && !now.ContainsKey(k)).Select(k => k.Substring(0, k.Length - 7)))
                 if (gone.LastIndexOf('/') < 0 || now.ContainsKey(gone.Substring(0, gone.LastIndexOf('/')) + "|active"))
                     lines[gone] = new List<string> { "destroyed" };
+            if (heading != null && lines.Count > 0) output.WriteLine("  " + heading);
             foreach (var l in lines) output.WriteLine("  " + l.Key + ": " + string.Join(" ", l.Value));
             screen = now;
             var prefsNow = PlayerPrefs.All;
@@ -286,7 +285,7 @@ namespace Example
             {
                 case "active": return value == "off";
                 case "text": return value != "\"\"";
-                case "fill": case "alpha": case "group alpha": return value != "1.00";
+                case "fill": case "alpha": case "group alpha": case "tint": return value != "1.00";
                 case "image": return value == "off";
                 case "digit": case "anim": return value != "" && value != " ";
                 case "pos": case "scale": case "rot": return true;

@@ -15,6 +15,13 @@ namespace Example
             Engine.RegisterScene("Splash", Splash);
             Engine.RegisterScene("Loading", Loading);
             Engine.RegisterScene("MainMenu_garnodex", MainMenu);
+            Engine.RegisterScene("court2", Court);
+            for (int chapter = 1; chapter <= 6; chapter++)
+                for (int level = 1; level <= 3; level++)
+                {
+                    int c = chapter, l = level;
+                    Engine.RegisterScene("Level_" + c + "_" + l, () => Level(c, l));
+                }
         }
 
         public static bool IsLevel(string name) { return Regex.IsMatch(name ?? "", @"^Level_[1-6]_[1-3]$"); }

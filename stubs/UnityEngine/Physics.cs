@@ -240,7 +240,8 @@ namespace UnityEngine
             float best = float.MaxValue;
             foreach (var c in Colliders())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                // As in Unity, a ray that starts inside a collider does not hit it.
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.bounds.Contains(ray.origin)) continue;
                 if (c.bounds.IntersectRay(ray, out float d) && d <= maxDistance && d < best)
                 {
                     best = d;
