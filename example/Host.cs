@@ -19,6 +19,9 @@ namespace Example
         Dictionary<string, string> screen = new Dictionary<string, string>();
         IDictionary<string, string> prefs = new Dictionary<string, string>();
         string shownScene;
+        bool launched;
+        readonly Dictionary<GameObject, string> keys = new Dictionary<GameObject, string>();
+        readonly HashSet<string> labels = new HashSet<string>();
 
         /// <summary>The head: the scene's camera object, turned by "look".</summary>
         public static Transform Head;
@@ -27,7 +30,6 @@ namespace Example
         {
             this.output = output;
             Engine.Reset();
-            StaticState.Restore();
             OVRTouchpad.Reset();
             Oculus.Platform.IAPStandIn.Reset();
             UnityEngine.Random.InitState(1);
@@ -40,6 +42,8 @@ namespace Example
         /// <summary>Loads the start scene (default: build index 0) and runs its first frame.</summary>
         public void Start(string scene)
         {
+            if (!launched) StaticState.Relaunch();
+            launched = true;
             scene = scene ?? Engine.BuildList[0];
             prefs = PlayerPrefs.All;
             if (Scenes.IsLevel(scene)) Engine.Load("court2", false);
@@ -71,8 +75,14 @@ namespace Example
             for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame(FrameTime);
         }
 
-        static GameObject Named(string name)
+        /// <summary>By name (an active one first), or by the "name#2" label the trace gives a second object of that name.</summary>
+        GameObject Named(string name)
         {
+            if (name.Contains("#"))
+            {
+                var labelled = keys.FirstOrDefault(k => k.Key && (k.Value == name || k.Value.EndsWith("/" + name))).Key;
+                if (labelled != null) return labelled;
+            }
             var go = Engine.Objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy)
                 ?? Engine.Objects().FirstOrDefault(g => g.name == name);
             if (go == null) throw new ArgumentException("no object named " + name);
@@ -219,20 +229,28 @@ namespace Example
 
         static KeyValuePair<string, string> Pair(string k, string v) { return new KeyValuePair<string, string>(k, v); }
 
-        static string Describe(GameObject go, bool all)
+        string Describe(GameObject go, bool all)
         {
             return string.Join(" ", State(go, all).Select(p => p.Key + "=" + p.Value));
         }
 
-        static Dictionary<string, string> Snapshot()
+        /// <summary>Each object keeps the label it was first shown under; a second of the same path gets "#2", and so on.</summary>
+        string Key(GameObject go)
+        {
+            if (keys.TryGetValue(go, out var key)) return key;
+            string path = GameObjectUtils.GetFullName(go);
+            key = path;
+            for (int i = 2; !labels.Add(key); i++) key = path + "#" + i;
+            return keys[go] = key;
+        }
+
+        Dictionary<string, string> Snapshot()
         {
             var shot = new Dictionary<string, string>();
             foreach (var go in Engine.Objects())
             {
                 if (go.transform.root.name.StartsWith("[") || Scenes.IsSegment(go)) continue;
-                string path = GameObjectUtils.GetFullName(go);
-                string key = path;
-                for (int i = 2; shot.ContainsKey(key + "|active"); i++) key = path + "#" + i;
+                string key = Key(go);
                 shot[key + "|active"] = go.activeSelf ? "on" : "off";
                 foreach (var p in State(go, true)) shot[key + "|" + p.Key] = p.Value;
             }
@@ -243,7 +261,12 @@ namespace Example
         void PrintChanges(string heading = null)
         {
             // A new scene starts a new screen: what went with the old one is not listed.
-            if (Engine.ActiveScene != shownScene) screen = new Dictionary<string, string>();
+            if (Engine.ActiveScene != shownScene)
+            {
+                screen = new Dictionary<string, string>();
+                keys.Clear();
+                labels.Clear();
+            }
             shownScene = Engine.ActiveScene;
             var now = Snapshot();
             var lines = new SortedDictionary<string, List<string>>(StringComparer.Ordinal);

@@ -126,7 +126,7 @@ namespace Example
             manager.scareFront.SetActive(false);
             manager.scareBack.SetActive(false);
 
-            Box<NetCollider>("Net", null, 0, 5, 80, 1).GetComponent<BoxCollider>().size = new Vector3(80, 30, 1);
+            Box<NetCollider>("Net", null, 0, 5, 80, 1).GetComponent<BoxCollider>().size = new Vector3(80, 30, 4);
 
             // In-game UI
             var ui = new GameObject("UIManager").AddComponent<UIManager>();

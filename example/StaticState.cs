@@ -1,36 +1,37 @@
-// A new run of the program starts with the game's static fields as they were at launch (Unity
-// gives each run a fresh domain): the first host records them, later hosts put them back.
+// A new run of the program starts with the game's static fields as a fresh launch has them
+// (Unity gives each run a fresh domain): each is cleared and its class's static initializer runs
+// again, reading the PlayerPrefs of this run. The stand-ins' own state is reset by the host.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace Example
 {
     static class StaticState
     {
-        static List<KeyValuePair<FieldInfo, object>> initial;
+        static readonly string[] standIns = { "UnityEngine", "DG", "AVOSCloud", "Oculus.Platform" };
 
-        public static void Restore()
+        /// <summary>Reflection will not run a type initializer twice, so a small method calls it.</summary>
+        static void Rerun(ConstructorInfo initializer)
         {
-            var assembly = typeof(SelectManager).Assembly;
-            if (initial == null)
-            {
-                initial = assembly.GetTypes()
-                    .Where(t => !t.IsGenericTypeDefinition && !(t.Namespace ?? "").StartsWith("UnityEngine"))
-                    .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    .Where(f => !f.IsLiteral && !f.IsInitOnly)
-                    .Select(f => new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))))
-                    .ToList();
-                return;
-            }
-            foreach (var pair in initial) pair.Key.SetValue(null, Copy(pair.Value));
+            var method = new DynamicMethod("Relaunch", null, Type.EmptyTypes, initializer.Module, true);
+            var il = method.GetILGenerator();
+            il.Emit(OpCodes.Call, initializer);
+            il.Emit(OpCodes.Ret);
+            ((Action)method.CreateDelegate(typeof(Action)))();
         }
 
-        static object Copy(object value)
+        public static void Relaunch()
         {
-            if (value is Array array) return array.Clone();
-            return value;
+            var types = typeof(SelectManager).Assembly.GetTypes()
+                .Where(t => !t.IsGenericTypeDefinition && t != typeof(OVRTouchpad) && !standIns.Any(n => (t.Namespace ?? "").StartsWith(n)));
+            foreach (var type in types)
+            {
+                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                if (type.TypeInitializer != null) Rerun(type.TypeInitializer);
+            }
         }
     }
 }

@@ -34,9 +34,11 @@ namespace Tests
         [Fact]
         public void LoadingCountsToAHundredThenLoadsTheLevel()
         {
-            string trace = Play.Run("Loading", "wait 2.2\nshow Loading", () => PlayerPrefs.SetString("LevelLoaded", "Level_1_1"));
+            string trace = Play.Run("Loading", "wait 2\nshow Loading\nwait 0.2", () => PlayerPrefs.SetString("LevelLoaded", "Level_1_1"));
             Assert.Contains("Loading._nowprocess=100", trace);
             Assert.Contains("Football: rot=", trace);
+            Assert.Contains("[scene loaded] court2", trace);
+            Assert.Contains("[scene loaded] Level_1_1 (additive)", trace);
         }
     }
 }
