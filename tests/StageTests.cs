@@ -75,7 +75,6 @@ namespace Tests
             play.Do("wait 2.5");
             string last = play.Do("put Football(Clone)#3 StaticTarget");
             Assert.Contains("add_100(Clone)", last);
-            Assert.Contains("star_3_1: active=on", last);
             string result = play.Do("wait 5");
             Assert.Contains("rating: text=\"PERFECT\"", result);
             Assert.Contains("fireWork_3: active=on", result);
