@@ -184,12 +184,12 @@ namespace Example
             scores.add_100 = Popup(100);
         }
 
-        /// <summary>A stage level, added over court2: one of each target.</summary>
-        static void Level(int chapter, int number)
+        /// <summary>A stage level, added over court2: one of each target; level 0 keeps the endless mode's score.</summary>
+        static GameManger_garnodex Level(int level)
         {
             var manager = new GameObject("GameManger_garnodex").AddComponent<GameManger_garnodex>();
             Sounds(manager.gameObject);
-            manager.level = (chapter - 1) * 3 + number;
+            manager.level = level;
 
             var canvas = Obj("screenCanvas", null, 0, 20, 70);
             foreach (var text in new[] { "L1", "L2", "L3", "L4", "R1", "R2", "R3", "R4", "ball", "rating" }) Label(text, canvas.transform);
@@ -249,6 +249,19 @@ namespace Example
             shifter.direction = Shifter.shifterDirection.left;
             shifter.point = Obj("ShifterPoint", shifter.transform).transform;
             Obj("Rotator", targets, -10, 10, 50).AddComponent<rotate>();
+            return manager;
+        }
+
+        /// <summary>The endless mode: court2, the level-0 score keeper and its eight stage items.</summary>
+        static void Endless()
+        {
+            Court();
+            var score = Level(0);
+            var endless = new GameObject("EndlessGameManager").AddComponent<EndlessGameManager>();
+            endless.fireWork_1 = score.fireWork_1;
+            endless.fireWork_2 = score.fireWork_2;
+            endless.fireWork_3 = score.fireWork_3;
+            for (int i = 0; i < 8; i++) endless.items[i] = Obj("Stage_" + (i + 1), endless.transform);
         }
     }
 }

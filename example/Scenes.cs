@@ -20,8 +20,9 @@ namespace Example
                 for (int level = 1; level <= 3; level++)
                 {
                     int c = chapter, l = level;
-                    Engine.RegisterScene("Level_" + c + "_" + l, () => Level(c, l));
+                    Engine.RegisterScene("Level_" + c + "_" + l, () => Level((c - 1) * 3 + l));
                 }
+            Engine.RegisterScene("Endless", Endless);
         }
 
         public static bool IsLevel(string name) { return Regex.IsMatch(name ?? "", @"^Level_[1-6]_[1-3]$"); }

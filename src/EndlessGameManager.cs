@@ -177,6 +177,11 @@ public class EndlessGameManager : MonoBehaviour
 
     void StageResult()
     {
+        // The level-0 GameManger_garnodex keeps the score in this mode.
+        if (GameManger_garnodex.m_Instance.score >= objective && m_Stage < stageInfo.Length)
+            NextStage();
+        else
+            GameFail();
     }
 
     protected TextAsset m_asset;
@@ -287,7 +292,14 @@ public class EndlessGameManager : MonoBehaviour
 
     public void GameFail()
     {
-
+        int score = GameManger_garnodex.m_Instance.score;
+        rating.text = "FAIL";
+        if (score > bestScore)
+        {
+            L3.text = "NEW RECORD";
+            PlayerPrefs.SetInt("bestScore_Endless", score);
+        }
+        Invoke("FadeAway", 3f);
     }
 
 	void FadeAway()
