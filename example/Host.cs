@@ -18,7 +18,7 @@ namespace Example
         readonly TextWriter output;
         Dictionary<string, string> screen = new Dictionary<string, string>();
         IDictionary<string, string> prefs = new Dictionary<string, string>();
-        string shownScene;
+        int shownLoads;
         bool launched;
         readonly Dictionary<GameObject, string> keys = new Dictionary<GameObject, string>();
         readonly HashSet<string> labels = new HashSet<string>();
@@ -261,13 +261,13 @@ namespace Example
         void PrintChanges(string heading = null)
         {
             // A new scene starts a new screen: what went with the old one is not listed.
-            if (Engine.ActiveScene != shownScene)
+            if (Engine.SceneLoads != shownLoads)
             {
                 screen = new Dictionary<string, string>();
                 keys.Clear();
                 labels.Clear();
             }
-            shownScene = Engine.ActiveScene;
+            shownLoads = Engine.SceneLoads;
             var now = Snapshot();
             var lines = new SortedDictionary<string, List<string>>(StringComparer.Ordinal);
             foreach (var p in now)

@@ -61,10 +61,10 @@ namespace Example
             return ball;
         }
 
-        static void Court()
+        /// <summary>What the court and road games share: the player, the balls, GameManager, the UI and sound.</summary>
+        static GameManager Pitch(GameManager.GameType type, Transform prefabs)
         {
             new GameObject("AudioManager").AddComponent<xmAudioManager>();
-            var prefabs = Holder("Prefabs");
 
             // The player and the head
             var player = Obj("Player");
@@ -104,6 +104,7 @@ namespace Example
             explosion.AddComponent<BallExplosion>();
 
             var manager = new GameObject("GameManager").AddComponent<GameManager>();
+            manager.m_GameType = type;
             Sounds(manager.gameObject);
             manager.m_FootBall = Ball("Football", prefabs, FootBallMove.BallType.FootBall, explosion);
             manager.m_BombBall = Ball("BombBall", prefabs, FootBallMove.BallType.BombBall, explosion);
@@ -113,11 +114,6 @@ namespace Example
             manager.SpawnT = spawn.transform;
             manager.ManPos = new Vector3[8];
             manager.SpawnPos = new Vector3[8];
-            for (int i = 0; i < 8; i++)
-            {
-                manager.ManPos[i] = new Vector3(0, 0, -2 * i);
-                manager.SpawnPos[i] = new Vector3(0, 0, -2 * i);
-            }
             manager.thisCamFollow = head.GetComponent<CameraPositionFollow>();
             manager.m_LevelUpParticle = Add<ParticleSystem>("LevelUpParticle");
             manager.scareMenu = Obj("ScareMenu");
@@ -126,7 +122,6 @@ namespace Example
             manager.scareFront.SetActive(false);
             manager.scareBack.SetActive(false);
 
-            Box<NetCollider>("Net", null, 0, 5, 80, 1).GetComponent<BoxCollider>().size = new Vector3(80, 30, 4);
 
             // In-game UI
             var ui = new GameObject("UIManager").AddComponent<UIManager>();
@@ -146,13 +141,17 @@ namespace Example
             aimPanel.AimBoard = Board<AimSetter>("AimBoard", aimPanel.transform);
             Add<Image>("BlackBack", ui.transform).color = new Color(0, 0, 0, 0);
             ui.TutorialObj = Add<CanvasGroup>("Tutorial", ui.transform);
-            ui.Btn_Play = Obj("Btn_Play", ui.transform);
-            ui.Btn_GameName = Obj("Btn_GameName", ui.transform);
-            ui.Board_BestScore = Obj("Board_BestScore", ui.transform);
-            ui.Btn_Pause = Obj("Btn_Pause", ui.transform);
+            // The start target, hit with a ball, and the gaze buttons that ride with the player on the "UI" layer
+            ui.Btn_Play = Box<ObjectUI>("Play", null, -25, 15, 60, 12).gameObject;
+            ui.Btn_GameName = Obj("GameName", null, 0, 40, 60);
+            ui.Board_BestScore = Obj("Board_BestScore");
             ui.Btn_Level = Obj("Btn_Level", ui.transform);
-            ui.Btn_Continue = Obj("Btn_Continue", ui.transform);
-            ui.Btn_GoBack = Obj("Btn_GoBack", ui.transform);
+            ui.Btn_Pause = Box<Image>("BtnPause", player.transform, -8, -6, 34, 4).gameObject;
+            ui.Btn_Continue = Box<Image>("BtnContinue", player.transform, -8, -6, 34, 4).gameObject;
+            ui.Btn_GoBack = Box<Image>("BtnBack", player.transform, 8, -6, 34, 4).gameObject;
+            var rayUI = Box<Image>("RayUI", player.transform, 0, 0, 35, 1, "RayUI").gameObject;
+            rayUI.GetComponent<BoxCollider>().size = new Vector3(80, 60, 1);
+            foreach (var onUI in new[] { ui.Btn_Pause, ui.Btn_Continue, ui.Btn_GoBack, rayUI }) onUI.layer = LayerMask.NameToLayer("UI");
             foreach (var hidden in new[] { ui.Btn_Pause, ui.Btn_Level, ui.Btn_Continue, ui.Btn_GoBack }) hidden.SetActive(false);
 
             var tracker = new GameObject("BoardPosTracker").AddComponent<BoardPosTracker>();
@@ -182,6 +181,39 @@ namespace Example
             scores.add_40 = Popup(40);
             scores.add_50 = Popup(50);
             scores.add_100 = Popup(100);
+            return manager;
+        }
+
+        /// <summary>A target that a ball knocks: a score text and a particle that shows when it explodes.</summary>
+        static ShootTarget Target(string name, Transform prefabs, ShootTarget.TargetType type, string tag, bool trigger)
+        {
+            var target = Box<ShootTarget>(name, prefabs, 0, 0, 0, 6, tag, trigger);
+            target.m_TargetType = type;
+            target.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+            Sounds(target.gameObject);
+            Label("Text", target.transform);
+            Add<ParticleSystem>("Particle", target.transform).gameObject.SetActive(false);
+            return target;
+        }
+
+        /// <summary>court2: the stage levels' base and the court game's start screen and boards.</summary>
+        static void Court()
+        {
+            var prefabs = Holder("Prefabs");
+            var manager = Pitch(GameManager.GameType.CourtGame, prefabs);
+            // The scene's GameLevel: the first level the game starts is shown as Level:1.
+            manager.GameLevel = -1;
+            for (int i = 0; i < 8; i++) manager.ManPos[i] = manager.SpawnPos[i] = new Vector3(0, 5, 260);
+            manager.m_Borad = Target("Board", prefabs, ShootTarget.TargetType.Target, "Board", false).gameObject;
+            manager.m_Bucket = Target("Bucket", prefabs, ShootTarget.TargetType.Bucket, "Board", false).gameObject;
+            Box<NetCollider>("Net", null, 0, 5, 80, 1).GetComponent<BoxCollider>().size = new Vector3(80, 30, 4);
+
+            Box<ObjectUI>("BestScore", null, 25, 15, 60, 12).m_UIType = ObjectUI.UIType.BestScore;
+            Box<ObjectUI>("CourtGame", null, -45, 15, 60, 12).m_UIType = ObjectUI.UIType.CourtGame;
+            Box<ObjectUI>("RoadWar", null, 45, 15, 60, 12).m_UIType = ObjectUI.UIType.RoadWar;
+            var ui = Object.FindObjectOfType<UIManager>();
+            ui.m_BestScoreWords = Add<BestScoreWords>("BestScoreWords", ui.Board_BestScore.transform, 20, 40, 60);
+            Label("BestScoreText", ui.m_BestScoreWords.transform);
         }
 
         /// <summary>A stage level, added over court2: one of each target; level 0 keeps the endless mode's score.</summary>
@@ -250,6 +282,53 @@ namespace Example
             shifter.point = Obj("ShifterPoint", shifter.transform).transform;
             Obj("Rotator", targets, -10, 10, 50).AddComponent<rotate>();
             return manager;
+        }
+
+        /// <summary>The road game: an enemy car with bomb mount points on a road that moves past the player.</summary>
+        static void Road()
+        {
+            var prefabs = Holder("Prefabs");
+            var manager = Pitch(GameManager.GameType.RoadGame, prefabs);
+            var player = manager.PlayerT;
+            player.gameObject.AddComponent<PlayerMoving>();
+            var playerCar = Box<jwCarMoving>("PlayerCar", player, 0, 0, 0, 2, "Player");
+            playerCar.m_CType = jwCarMoving.CarType.Player;
+            playerCar.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+            Sounds(playerCar.gameObject);
+            manager.CarPlayer = playerCar;
+
+            var car = Obj("EnemyCar", prefabs, -300, 0, 40);
+            car.tag = "Enemy";
+            var body = car.AddComponent<Rigidbody>();
+            body.isKinematic = true;
+            body.useGravity = false;
+            Sounds(car);
+            car.AddComponent<jwCarManager>();
+            car.AddComponent<jwCarMoving>().m_CType = jwCarMoving.CarType.Enemy;
+            var wheels = car.AddComponent<csCarRunning>();
+            wheels.LFT = Obj("WheelLF", car.transform, -3, -1, -2).transform;
+            wheels.LRT = Obj("WheelLR", car.transform, 3, -1, -2).transform;
+            wheels.RFT = Obj("WheelRF", car.transform, -3, -1, 2).transform;
+            wheels.RRT = Obj("WheelRR", car.transform, 3, -1, 2).transform;
+            string[] parts = { "CarPartFrame", "CarPartBox", "CarPartTurret", "CarPartMainBody" };
+            for (int p = 0; p < parts.Length; p++)
+            {
+                var part = Obj(parts[p], car.transform, 0, p, 0).AddComponent<CarPart>();
+                part.gameObject.AddComponent<jwPartMoving>();
+                part.BombPos = new Transform[3];
+                for (int m = 0; m < 3; m++) part.BombPos[m] = Obj("Mount_" + (m + 1), part.transform, -3 + 3 * m, 1, -2).transform;
+            }
+            manager.m_EnemyCar = car;
+            manager.m_Exploder = Target("Exploder", prefabs, ShootTarget.TargetType.Bomb, "Target", true).gameObject;
+
+            var road = new GameObject("Road").AddComponent<jwRoadMoving>();
+            var first = Box<RoadMover>("RoadSegment_1", road.transform, 0, -3, 40, 1, "Untagged", true);
+            var second = Box<RoadMover>("RoadSegment_2", road.transform, 3674, -3, 40, 1, "Untagged", true);
+            first.GetComponent<BoxCollider>().size = second.GetComponent<BoxCollider>().size = new Vector3(3674, 10, 200);
+            first.NextRoad = second.transform;
+            second.NextRoad = first.transform;
+            manager.RoadM = road;
+            new GameObject("RoadSurface").AddComponent<csRoadMoving>().m_Mat = new Material();
         }
 
         /// <summary>The endless mode: court2, the level-0 score keeper and its eight stage items.</summary>

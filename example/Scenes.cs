@@ -23,6 +23,7 @@ namespace Example
                     Engine.RegisterScene("Level_" + c + "_" + l, () => Level((c - 1) * 3 + l));
                 }
             Engine.RegisterScene("Endless", Endless);
+            Engine.RegisterScene("Road", Road);
         }
 
         public static bool IsLevel(string name) { return Regex.IsMatch(name ?? "", @"^Level_[1-6]_[1-3]$"); }

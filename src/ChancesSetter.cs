@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using weldarex;
 
 /// <summary>
-/// SetLife has an empty body, so the numbers given to it never reach the text.
+/// Shows the number of chances left on the board's text.
 /// </summary>
 public class ChancesSetter : MonoBehaviour {
 
@@ -17,5 +17,6 @@ public class ChancesSetter : MonoBehaviour {
 
     public void SetLife(int lifeNum)
     {
+        m_ScoreText.text = lifeNum.ToString();
     }
 }

@@ -205,6 +205,7 @@ public class GameManager : MonoBehaviour
         switch (touchArgs.TouchType)
         {
             case OVRTouchpad.TouchEvent.SingleTap:
+                BallInit(Random.Range(1, 6), ballType);
                 break;
         }
     }
@@ -922,6 +923,8 @@ public class GameManager : MonoBehaviour
 
 			OutX.Clear ();
 
+			TargetNum = 3;
+
 			for (int i = 0; i < TargetNum; i++) 
 			{
 
@@ -930,7 +933,7 @@ public class GameManager : MonoBehaviour
 				int OutBox = Random.Range (0, AllTargetPos.Count);
 				while (OutX.Contains (OutBox)) 
 				{
-					OutBox = Random.Range (1, 9);
+					OutBox = Random.Range (0, AllTargetPos.Count);
 				}
 				if (!OutX.Contains (OutBox)) 
 				{

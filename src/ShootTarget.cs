@@ -36,6 +36,8 @@ public class ShootTarget : MonoBehaviour {
 	{
 		m_rig = GetComponent<Rigidbody>();
 		m_audioCtrl = GetComponent<xmAudioCtrl>();
+		m_Text = GetComponentInChildren<Text>();
+		MyParticle = GetComponentInChildren<ParticleSystem>(true).gameObject;
 	}
 
 	/// <summary>
@@ -61,6 +63,10 @@ public class ShootTarget : MonoBehaviour {
 			// Reaching the ground stops every coroutine, including the movement loops and
 			// GetShot's delayed destroy.
 			StopAllCoroutines();
+		}
+		if (Other.collider.tag.Equals("Football"))
+		{
+			AddForceAtPoint(Other.rigidbody.velocity, Other.transform.position);
 		}
 	}
 

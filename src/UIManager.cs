@@ -92,6 +92,9 @@ public class UIManager : MonoBehaviour {
         levelP = transform.GetChildComponent<LevelPanel>("LevelPanel");
         aimP = transform.GetChildComponent<AimPanel>("AimPanel");
         BlackBack = transform.GetChildComponent<Image>("BlackBack");
+        BtnPauseT = Btn_Pause.transform;
+        BtnContinueT = Btn_Continue.transform;
+        BtnBackT = Btn_GoBack.transform;
         DeActiveAll();
         // Only the start panel is visible after Awake; DeActiveAll hides the score and start
         // panels first.
@@ -205,7 +208,6 @@ public class UIManager : MonoBehaviour {
     {
         float CTime = 0;
 
-		// BtnBackT is never assigned in this file, so it has to be set before this runs.
 		BtnBackT.transform.localRotation = Quaternion.Euler(0,270,450);
         Btn_GoBack._SetActiveRecursively(true);
         while(CTime<0.2f){

@@ -38,6 +38,9 @@ namespace UnityEngine
 
         public static string ActiveScene { get; private set; }
 
+        /// <summary>Counts the scenes loaded (not added), so the host sees a reload of the same scene.</summary>
+        public static int SceneLoads { get; private set; }
+
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
         public static bool HasScene(string name) { return scenes.ContainsKey(name); }
@@ -418,6 +421,7 @@ namespace UnityEngine
             {
                 foreach (var root in Roots().Where(r => !kept.Contains(r)).ToList()) DestroyNow(root);
                 ActiveScene = name;
+                SceneLoads++;
             }
             Output("[scene loaded] " + name + (additive ? " (additive)" : ""));
             int first = objects.Count;
