@@ -19,7 +19,6 @@ namespace Example
         Dictionary<string, string> screen = new Dictionary<string, string>();
         IDictionary<string, string> prefs = new Dictionary<string, string>();
         int shownLoads;
-        bool launched;
         readonly Dictionary<GameObject, string> keys = new Dictionary<GameObject, string>();
         readonly HashSet<string> labels = new HashSet<string>();
 
@@ -35,6 +34,7 @@ namespace Example
             UnityEngine.Random.InitState(1);
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             PlayerPrefs.FilePath = prefsPath;
+            StaticState.Relaunch();
             Engine.Output = line => output.WriteLine("  " + line.Replace("\n", "\n  "));
             Scenes.Register();
         }
@@ -42,8 +42,6 @@ namespace Example
         /// <summary>Loads the start scene (default: build index 0) and runs its first frame.</summary>
         public void Start(string scene)
         {
-            if (!launched) StaticState.Relaunch();
-            launched = true;
             scene = scene ?? Engine.BuildList[0];
             prefs = PlayerPrefs.All;
             if (Scenes.IsLevel(scene)) Engine.Load("court2", false);
@@ -130,7 +128,9 @@ namespace Example
                     Input.Release(key);
                     break;
                 case "axis":
-                    Input.SetAxis(arg, Number(parts[2]));
+                    // The axis name may hold a blank ("Mouse X"); the value is the last word.
+                    int last = line.LastIndexOf(' ');
+                    Input.SetAxis(line.Substring(5, last - 5).Trim(), Number(line.Substring(last + 1)));
                     break;
                 case "press":
                     foreach (var h in Named(arg).GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());

@@ -24,6 +24,8 @@ namespace Example
                 }
             Engine.RegisterScene("Endless", Endless);
             Engine.RegisterScene("Road", Road);
+            Engine.RegisterScene("Login", Login);
+            Engine.RegisterScene("Dock", Dock);
         }
 
         public static bool IsLevel(string name) { return Regex.IsMatch(name ?? "", @"^Level_[1-6]_[1-3]$"); }

@@ -267,7 +267,8 @@ public class csUICamRay : MonoBehaviour
 
     void BtnStartGame()
     {
-
+        MainMenuUIManager.m_Instance.OpenInGameCam();
+        m_IsInGame = true;
     }
     void BtnSelectItem(int index)
     {

@@ -218,15 +218,17 @@ public class csUtilsPanelLogin : MonoBehaviour
 
     public void InputChar(string str)
     {
+        // Key labels are trimmed; the space key's blank is kept.
+        if (str != " ") str = str.Trim();
         if (m_UserNameSelected && m_UserNameText.text.Length < 12)
         {
-            m_TempFiledText.text += str.Trim();
-            m_UserNameText.text += str.Trim();
+            m_TempFiledText.text += str;
+            m_UserNameText.text += str;
         }
         else if (m_PasswordSelected && m_PasswordText.text.Length < 12)
         {
-            m_TempFiledText.text += str.Trim();
-            m_PasswordText.text += str.Trim();
+            m_TempFiledText.text += str;
+            m_PasswordText.text += str;
         }
     }
 

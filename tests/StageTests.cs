@@ -84,12 +84,18 @@ namespace Tests
         [Fact]
         public void KeeperHitIsWellDoneAndAThirdLevelUnlocksNothing()
         {
-            var play = new Play("Level_1_3", () => PlayerPrefs.SetInt("headmaster_levelstar_3", 1));
+            var play = new Play("Level_1_3", () =>
+            {
+                PlayerPrefs.SetInt("headmaster_levelstar_3", 1);
+                PlayerPrefs.SetInt("starsGot_headmaster", 1);
+                // The menu that starts a level has read the saved stars.
+                GameData_mc.GetAllData();
+            });
             play.Do(FirstBallInTheAir);
             Assert.Contains("screenCanvas/L4: text=\"50\"", play.Do("put Football(Clone) GoalKeeper"));
             Assert.Contains("rating: text=\"WELL DONE\"", play.Do("wait 10"));
             Assert.Equal(2, PlayerPrefs.GetInt("headmaster_levelstar_3"));
-            Assert.Equal(1, PlayerPrefs.GetInt("starsGot_headmaster"));
+            Assert.Equal(2, PlayerPrefs.GetInt("starsGot_headmaster"));
             Assert.False(PlayerPrefs.HasKey("levelStatus_4"));
         }
 

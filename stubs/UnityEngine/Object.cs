@@ -98,9 +98,21 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
+        /// <summary>As in Unity, a RectTransform among the types takes the Transform's place.</summary>
         public GameObject(string name, params Type[] types) : this(name)
         {
-            foreach (var t in types) AddComponent(t);
+            foreach (var t in types)
+            {
+                if (!typeof(Transform).IsAssignableFrom(t))
+                {
+                    AddComponent(t);
+                    continue;
+                }
+                var rect = (Transform)Activator.CreateInstance(t);
+                rect.go = this;
+                components[0] = rect;
+                transform = rect;
+            }
         }
 
         public GameObject gameObject { get { return this; } }
