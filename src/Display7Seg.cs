@@ -20,10 +20,7 @@ namespace weldarex
             int mask = char.IsDigit(c) ? digitMasks[c - '0'] : 0;
             for (int i = 0; i < segments.Length; i++)
             {
-                if (segments[i] != null)
-                {
-                    segments[i].SetActive((mask & (1 << i)) != 0);
-                }
+                segments[i].SetActive((mask & (1 << i)) != 0);
             }
         }
     }

@@ -5,14 +5,28 @@ namespace Tests
 {
     public class BuildTests
     {
-        [Fact]
-        public void SevenSegmentDigitLightsItsSegments()
+        static weldarex.Display7Seg Digit(string name, Transform parent)
         {
-            Play.Run("Splash", "");
-            var digit = new GameObject("Ge").AddComponent<weldarex.Display7Seg>();
+            var digit = new GameObject(name).AddComponent<weldarex.Display7Seg>();
+            digit.transform.SetParent(parent);
             for (int i = 0; i < 7; i++) digit.segments[i] = new GameObject("seg" + i);
-            digit.setChar('7');
-            Assert.Equal(new[] { true, true, true, false, false, false, false }, System.Array.ConvertAll(digit.segments, s => s.activeSelf));
+            return digit;
+        }
+
+        [Fact]
+        public void LivesBoardShowsTwoDigitsOnItsSevenSegmentChildren()
+        {
+            new Play("Splash");
+            var board = new GameObject("Lives");
+            var ones = Digit("Ge", board.transform);
+            var tens = Digit("Shi", new GameObject("Frame") { transform = { parent = board.transform } }.transform);
+            board.AddComponent<LivesSetter>().SetLife(17);
+            Assert.Equal('7', ones.shownChar);
+            Assert.Equal('1', tens.shownChar);
+            Assert.Equal(new[] { true, true, true, false, false, false, false }, System.Array.ConvertAll(ones.segments, s => s.activeSelf));
+            Assert.Equal("Lives/Frame/Shi, Display7Seg", tens.GetFullName());
+            Object.DestroyImmediate(tens);
+            Assert.Equal("null, Invalid Component", tens.GetFullName());
         }
     }
 }
