@@ -126,9 +126,10 @@ namespace Tests
         }
 
         [Fact]
-        public void BackKeyAsksToQuitBeforeTheGameThenPauses()
+        public void BackKeyDoubleTapIsIgnoredShortAsksToQuitThenPausesLongOpensTheMenu()
         {
             var play = new Play("court2");
+            Assert.DoesNotContain("OVRManager", play.Do("back 0.04\nback 0.04\nwait 0.3"));
             Assert.Contains("confirm-quit dialog asked for", play.Do("back 0.1\nwait 0.3"));
             play.Do(Start);
             play.Do("back 0.1\nwait 0.3");

@@ -28,6 +28,8 @@ namespace Tests
             Assert.Contains("screenCanvas/ball: text=\"3 + 0\"", trace);
             Assert.Contains("screenCanvas/ball: text=\"1 + 0\"", trace);
             Assert.Contains("[sound] ballHead_", trace);
+            Assert.Equal(3, GameManger_garnodex.m_Instance.totalSoccer);
+            Assert.Equal(new[] { 3, 6, 9 }, GameManger_garnodex.m_Instance.soccers.Take(3).Select(s => s.spawnTime));
         }
 
         [Fact]
