@@ -312,7 +312,7 @@ namespace UnityEngine
             }
             if (mb.awoken) Call(mb, "OnDestroy");
             mb.StopAllCoroutines();
-            mb.CancelInvoke();
+            mb.invokes.Clear();
         }
 
         internal static void KeepOnLoad(Object o)

@@ -13,12 +13,9 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public float mass = 1f;
-        public float drag;
         public bool useGravity = true;
         public bool isKinematic;
         public bool freezeRotation;
-
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
@@ -27,8 +24,6 @@ namespace UnityEngine
             if (isKinematic) return;
             velocity += Change(force, mode);
         }
-
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 
         public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 
@@ -57,7 +52,6 @@ namespace UnityEngine
             }
         }
 
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
     }
 
     public class Collider : Component
@@ -108,8 +102,6 @@ namespace UnityEngine
         internal override Vector3 HalfSize { get { return Vector3.one * radius; } }
         internal override Vector3 Center { get { return center; } }
     }
-
-    public class MeshCollider : Collider { }
 
     public struct Bounds
     {
@@ -251,14 +243,5 @@ namespace UnityEngine
             return hit.collider != null;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
-        {
-            return Raycast(new Ray(origin, direction), out hit, maxDistance, ~0);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
-        {
-            return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-        }
     }
 }

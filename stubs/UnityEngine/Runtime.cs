@@ -15,15 +15,12 @@ namespace UnityEngine
         public static float time { get { return (float)scaledTime; } }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime { get { return (float)realTime; } }
         public static float realtimeSinceStartup { get { return (float)realTime; } }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            frameCount++;
             unscaledDeltaTime = dt;
             realTime += dt;
             deltaTime = dt * timeScale;
@@ -35,11 +32,10 @@ namespace UnityEngine
             scaledTime = realTime = 0;
             deltaTime = unscaledDeltaTime = 0;
             timeScale = 1f;
-            frameCount = 0;
         }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Q, P, O, A, D, W, S, Mouse0 }
+    public enum KeyCode { None, Escape, Q, P, O }
 
     /// <summary>Input state; the host sets it (Press, Release, Click, SetAxis) and it lasts a frame.</summary>
     public static class Input
@@ -52,11 +48,8 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode k) { return held.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
         public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
-        public static bool GetMouseButton(int button) { return mouseDown.Contains(button); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out var v) ? v : 0f; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         public static void Press(KeyCode k) { if (held.Add(k)) down.Add(k); }
         public static void Release(KeyCode k) { if (held.Remove(k)) up.Add(k); }
@@ -156,8 +149,6 @@ namespace UnityEngine
     {
         /// <summary>The host switches it with "offline on|off".</summary>
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool isEditor { get { return false; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         public static void Quit()
         {
@@ -171,8 +162,6 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(int index) { return AsyncOperation.Queue(Engine.NameOf(index), false); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { return AsyncOperation.Queue(name, true); }
     }
-
-    public enum RuntimePlatform { Android, WindowsPlayer, WindowsEditor }
 
     public class YieldInstruction { }
 
@@ -207,7 +196,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Output("[log] " + message); }
-        public static void LogWarning(object message) { Engine.Output("[warning] " + message); }
         public static void LogError(object message) { Engine.Output("[error] " + message); }
     }
 
@@ -215,18 +203,11 @@ namespace UnityEngine
     {
         public static Color color;
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-        public int buildIndex;
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(int index)
@@ -237,9 +218,5 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string name) { Engine.RequestLoad(name); }
 
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine.ActiveScene, buildIndex = Engine.BuildList.IndexOf(Engine.ActiveScene) };
-        }
     }
 }

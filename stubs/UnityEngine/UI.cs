@@ -14,18 +14,15 @@ namespace UnityEngine
     public class CanvasGroup : Component
     {
         public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
-    public class Sprite : Object { }
 }
 
 namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
     {
-        public Color color = Color.white;
+        public Color color = new Color(1, 1, 1);
 
         public CanvasRenderer canvasRenderer
         {
@@ -37,10 +34,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-        public Sprite sprite;
         public float fillAmount = 1f;
-        public FillMethod fillMethod = FillMethod.Radial360;
     }
 
     public class Text : Graphic
@@ -50,8 +44,6 @@ namespace UnityEngine.UI
     }
 
     public class Mask : Behaviour { }
-
-    public class Button : Behaviour { }
 
     public class Toggle : Behaviour
     {
