@@ -75,22 +75,6 @@ namespace Example
             head.AddComponent<CamerUICheck>();
             Box<CameraPos>("CameraPos", head.transform, 0, 0, 0, 8, "Untagged", true);
             Box<HeadCollider>("HeadCollider", head.transform, 0, 0, 0, 3, "Untagged", true);
-            Obj("GameEndPanel", head.transform);
-            var uiCam = Obj("UICamera", head.transform).AddComponent<UICameraManager>();
-            Add<Image>("fadeAway", uiCam.transform);
-            uiCam.screen = Obj("Screen", uiCam.transform).transform;
-            uiCam.target = Add<Image>("Target", uiCam.transform, 0, 0, 1).gameObject;
-            var pause = Obj("PausePanel", null, 0, 0, 30);
-            uiCam.pausePanel = pause;
-            Box<Image>("UIPanel", pause.transform, 0, 0, 0, 1, "UIPanel").GetComponent<BoxCollider>().size = new Vector3(40, 30, 1);
-            string[] buttons = { "Resume", "Restart", "MainMenu" };
-            for (int i = 0; i < 3; i++)
-            {
-                var button = Box<Image>(buttons[i], pause.transform, -10 + 10 * i, -8, -1, 4, "UIButton");
-                Add<Image>("active", button.transform);
-                button.gameObject.AddComponent<UIButton>().buttonType = (UIButton.UIButtonType)(i + 1);
-            }
-
             // Spawn points, 30 units ahead and 1.4 below the head, so a kick comes down at the head
             var spawn = Obj("Spawn");
             for (int i = 1; i <= 5; i++) Obj("BallSpawnPoint_" + i, spawn.transform, -20 + 10 * (i - 1), -1.4f, 30);
@@ -216,9 +200,31 @@ namespace Example
             Label("BestScoreText", ui.m_BestScoreWords.transform);
         }
 
+        /// <summary>The stage levels' pause (UICamera with PausePanel), on court2's head.</summary>
+        static void StagePause()
+        {
+            var head = GameObject.Find("VRCamera").transform;
+            Obj("GameEndPanel", head);
+            var uiCam = Obj("UICamera", head).AddComponent<UICameraManager>();
+            Add<Image>("fadeAway", uiCam.transform);
+            uiCam.screen = Obj("Screen", uiCam.transform).transform;
+            uiCam.target = Add<Image>("Target", uiCam.transform, 0, 0, 1).gameObject;
+            var pause = Obj("PausePanel", null, 0, 0, 30);
+            uiCam.pausePanel = pause;
+            Box<Image>("UIPanel", pause.transform, 0, 0, 0, 1, "UIPanel").GetComponent<BoxCollider>().size = new Vector3(40, 30, 1);
+            string[] buttons = { "Resume", "Restart", "MainMenu" };
+            for (int i = 0; i < 3; i++)
+            {
+                var button = Box<Image>(buttons[i], pause.transform, -10 + 10 * i, -8, -1, 4, "UIButton");
+                Add<Image>("active", button.transform);
+                button.gameObject.AddComponent<UIButton>().buttonType = (UIButton.UIButtonType)(i + 1);
+            }
+        }
+
         /// <summary>A stage level, added over court2: one of each target; level 0 keeps the endless mode's score.</summary>
         static GameManger_garnodex Level(int level)
         {
+            StagePause();
             var manager = new GameObject("GameManger_garnodex").AddComponent<GameManger_garnodex>();
             Sounds(manager.gameObject);
             manager.level = level;
@@ -289,6 +295,8 @@ namespace Example
         {
             var prefabs = Holder("Prefabs");
             var manager = Pitch(GameManager.GameType.RoadGame, prefabs);
+            // The scene's GameLevel: the first road level's aim is the car's 2000 HP.
+            manager.GameLevel = 5;
             var player = manager.PlayerT;
             player.gameObject.AddComponent<PlayerMoving>();
             var playerCar = Box<jwCarMoving>("PlayerCar", player, 0, 0, 0, 2, "Player");

@@ -128,9 +128,11 @@ namespace Example
             for (int i = 0; i < 3; i++) shop.m_items[i] = Button("SItem_" + i, shop.m_itemTrans, -300 + 300 * i, 0);
             shop.m_backBtn = Button("ShopBack", shop.transform, -700, -300);
             shop.g_stars = Label("Stars", shop.transform);
+            // The purchase panels serve the shop and the boost panel alike (ShopPayment passes
+            // their buttons on to the boost panel), so they stand in front of every window.
             Text shopUnlockText;
-            shop.unlockPanel = Panel("ShopUnlockPanel", shop.transform, "ShopUnlockBG", out shopUnlockText, "ShopYes", "ShopNo");
-            shop.popupPanel = Panel("ShopPopupPanel", shop.transform, "ShopPopUp", out shop.popupText, "ShopOk");
+            shop.unlockPanel = Panel("ShopUnlockPanel", mainPanel, "ShopUnlockBG", out shopUnlockText, "ShopYes", "ShopNo");
+            shop.popupPanel = Panel("ShopPopupPanel", mainPanel, "ShopPopUp", out shop.popupText, "ShopOk");
             shop.buyYes = shop.unlockPanel.Find("ShopYes").gameObject;
             shop.buyNo = shop.unlockPanel.Find("ShopNo").gameObject;
             shop.popUp = shop.popupPanel.Find("ShopOk").gameObject;
@@ -195,11 +197,12 @@ namespace Example
             boost.boost_3Btn = boost.items[2].gameObject;
             boost.m_backBtn = Button("BoostBack", boost.transform, -700, -300, -10, "Active");
             boost.m_playBtn = Button("BoostPlay", boost.transform, 700, -300, -10, "Active");
-            boost.unlockPanel = Panel("BoostUnlockPanel", boost.transform, "BoostUnlockBG", out _, "BoostYes", "BoostNo");
-            boost.popupPanel = Panel("BoostPopupPanel", boost.transform, "BoostPopUp", out boost.popupText, "BoostOk");
-            boost.m_yesBtn = boost.unlockPanel.Find("BoostYes").gameObject;
-            boost.m_noBtn = boost.unlockPanel.Find("BoostNo").gameObject;
-            boost.m_okBtn = boost.popupPanel.Find("BoostOk").gameObject;
+            boost.unlockPanel = shop.unlockPanel;
+            boost.popupPanel = shop.popupPanel;
+            boost.popupText = shop.popupText;
+            boost.m_yesBtn = shop.buyYes;
+            boost.m_noBtn = shop.buyNo;
+            boost.m_okBtn = shop.popUp;
             selector.m_boostPanel = boost;
 
             // Store bridges

@@ -40,6 +40,12 @@ public class Controller : MonoBehaviour
         OVRTouchpad.TouchHandler += HandleTouchHandler;
     }
 
+    void OnDestroy()
+    {
+        // TouchHandler is static: a destroyed controller must not keep handling taps.
+        OVRTouchpad.TouchHandler -= HandleTouchHandler;
+    }
+
     public static void DoNothing()
     {
     }

@@ -205,7 +205,8 @@ public class GameManager : MonoBehaviour
         switch (touchArgs.TouchType)
         {
             case OVRTouchpad.TouchEvent.SingleTap:
-                BallInit(Random.Range(1, 6), ballType);
+                // Stage and endless levels kick their own scheduled balls.
+                if (GameManger_garnodex.m_Instance == null) BallInit(Random.Range(1, 6), ballType);
                 break;
         }
     }

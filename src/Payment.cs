@@ -48,6 +48,8 @@ public class Payment : MonoBehaviour {
 
 	void LaunchCheckoutFlowCallback(RequestState uRC, Oculus.Platform.Models.Purchase purchase, string error)
 	{
+		// Only this bridge's own checkout: UnlockChapter shows wait until the result comes.
+		if (!wait.activeSelf) return;
 		// Set true after any result; it is never reset to false here.
 		isPurchasing = true;
 		GameObjectExtension._SetActiveRecursively(wait, false);

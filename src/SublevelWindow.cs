@@ -39,7 +39,7 @@ public class SublevelWindow : BaseWindow
 			InitItem(tmpGO);
 		}
 		
-		Controller.Back = () => { m_selector.ShowWindow(m_chapterWindow); };
+		Controller.Back = BackPress;
 	}
 	
 	private void InitItem(GameObject go)

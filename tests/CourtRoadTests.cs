@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,6 +14,29 @@ namespace Tests
 
         static GameManager Manager { get { return GameManager.Instance; } }
 
+        /// <summary>The balls kicked so far; the first is the one put on Play.</summary>
+        int balls = 1;
+
+        /// <summary>Kicks the next ball and puts it on the named target, then waits out the kick lock.</summary>
+        string Kick(Play play, string target, float wait = 2.6f)
+        {
+            balls++;
+            return play.Do("tap\nput Football(Clone)#" + balls + " " + target + "\nwait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>Kicks ball after ball onto the target until the trace shows the text.</summary>
+        string KickUntil(Play play, string target, string text)
+        {
+            string trace = "";
+            for (int i = 0; i < 40 && !trace.Contains(text); i++) trace += Kick(play, target, 4.1f);
+            return trace;
+        }
+
+        static int Shown(string trace, string board)
+        {
+            return int.Parse(Regex.Matches(trace, board + "/Text: text=\"(\\d+)\"").Last().Groups[1].Value);
+        }
+
         [Fact]
         public void PlayTargetStartsTheCourtGameAndABallKnocksABoard()
         {
@@ -22,21 +46,16 @@ namespace Tests
             Assert.Contains("UIManager/AimPanel/AimBoard/Text: text=\"00200\"", start);
             Assert.Contains("Board(Clone)/Text: text=", start);
             Assert.Contains("Player: pos=(0, 5, 260)", start);
-            string kick = play.Do("tap\nput Football(Clone)#2 Board(Clone)");
+            string kick = Kick(play, "Board(Clone)");
             Assert.Contains("UIManager/ChancePanel/ChanceBoard/Text: text=\"29\"", kick);
             Assert.Contains("[sound] GetHit", kick);
-            Assert.Equal(Manager.PlayerScore.ToString("00000"), Object.FindObjectOfType<ScoreSetter>().GetComponentInChildren<Text>().text);
-            Assert.True(Manager.PlayerScore > 0);
+            Assert.True(Shown(kick, "ScoreBoard") > 0);
         }
 
         [Fact]
         public void BoardsStandInTheLevelsCellsWithScoresByDistance()
         {
-            var play = new Play("court2");
-            play.Do(Start);
-            Manager.GameLevel = 0;
-            Manager.BoardInit();
-            play.Do("wait 0.1");
+            new Play("court2").Do(Start);
             var boards = Object.FindObjectsOfType<ShootTarget>();
             Assert.Equal(3, boards.Length);
             Assert.Equal(2, boards.Count(b => b.transform.position.y == 27));
@@ -53,53 +72,50 @@ namespace Tests
         }
 
         [Fact]
-        public void BucketComesOnTheSecondWaveAndGivesFiveBalls()
+        public void AimScoresTakeTheLevelsUpAndTheFourthBringsABucketOfFiveBalls()
         {
             var play = new Play("court2");
             play.Do(Start);
-            // The level's first wave was set up at the start; the second brings the bucket.
-            Manager.GameLevel = 3;
-            Manager.BoardInit();
-            play.Do("wait 0.1");
-            Assert.Single(Object.FindObjectsOfType<ShootTarget>(), t => t.m_TargetType == ShootTarget.TargetType.Bucket);
-            string trace = play.Do("tap\nput Football(Clone)#2 Bucket(Clone)");
-            Assert.Contains("ChanceBoard/Text: text=\"34\"", trace);
-            Manager.BoardInit();
-            play.Do("wait 0.1");
-            Assert.DoesNotContain(Object.FindObjectsOfType<ShootTarget>(), t => t.m_TargetType == ShootTarget.TargetType.Bucket && !t.Scored);
-        }
-
-        [Fact]
-        public void AimScoreTakesTheLevelUp()
-        {
-            var play = new Play("court2");
-            play.Do(Start);
-            Manager.AddScore(199);
-            Assert.DoesNotContain("[sound] Yeah", play.Do("wait 0.1"));
-            Manager.AddScore(1);
-            string trace = play.Do("wait 4");
-            Assert.Contains("[particle] LevelUpParticle", trace);
-            Assert.Contains("[sound] Yeah", trace);
-            Assert.Contains("ChanceBoard/Text: text=\"35\"", trace);
-            Assert.Contains("LevelBoard/Text: text=\"2\"", trace);
-            Assert.Contains("AimBoard/Text: text=\"00450\"", trace);
+            string second = KickUntil(play, "Board(Clone)", "[sound] Yeah");
+            Assert.Contains("[particle] LevelUpParticle", second);
+            second += play.Do("wait 4");
+            Assert.Contains("LevelBoard/Text: text=\"2\"", second);
+            Assert.Contains("AimBoard/Text: text=\"00450\"", second);
+            Assert.True(Shown(second, "ScoreBoard") >= 200);
             Assert.False(GameObject.Find("ScareBack").GetComponent<Animator>().GetBool("IsStatic"));
+            string fourth = KickUntil(play, "Board(Clone)", "AimBoard/Text: text=\"01000\"");
+            Assert.DoesNotContain("Bucket(Clone)", fourth);
+            string wave = Kick(play, "Board(Clone)", 4.1f);
+            Assert.Contains("Bucket(Clone)", wave);
+            int chances = Shown(wave, "ChanceBoard");
+            Assert.Equal(chances + 4, Shown(Kick(play, "Bucket(Clone)"), "ChanceBoard"));
         }
 
         [Theory]
-        [InlineData(120, "Game Over\\n Score: 120", 120)]
-        [InlineData(2000, "High Score!\\n Score: 2000", 2000)]
-        [InlineData(50, "Game Over\\n Score: 50", 100)]
-        public void NoBallLeftEndsTheGame(int score, string text, int best)
+        [InlineData(1, true)]
+        [InlineData(5000, false)]
+        public void NoBallLeftEndsTheGameAndAHigherScoreIsTheBest(int best, bool beaten)
         {
-            var play = new Play("court2", () => PlayerPrefs.SetInt("Best", 100));
+            var play = new Play("court2", () => PlayerPrefs.SetInt("Best", best));
             play.Do(Start);
-            Manager.BallNum = 1;
-            Manager.PlayerScore = score;
-            string trace = play.Do("tap\nwait 10");
-            Assert.Contains("LevelText/Text: text=\"" + text + "\"", trace);
-            Assert.Equal(best, PlayerPrefs.GetInt("Best"));
+            int score = Shown(Kick(play, "Board(Clone)"), "ScoreBoard");
+            string trace = "";
+            for (int i = 0; i < 29; i++) trace += Kick(play, "Player");
+            trace += play.Do("wait 10");
+            Assert.Contains("LevelText/Text: text=\"Game Over\\n Score: " + score + "\"", trace);
+            Assert.Equal(beaten ? score : best, PlayerPrefs.GetInt("Best"));
             Assert.Contains("[scene loaded] court2", trace);
+        }
+
+        [Fact]
+        public void TheLastAimsScoreIsAHighScore()
+        {
+            var play = new Play("court2");
+            play.Do(Start);
+            // 2000 points take longer than a short run: the score and the last ball are set.
+            Manager.BallNum = 1;
+            Manager.PlayerScore = 2000;
+            Assert.Contains("LevelText/Text: text=\"High Score!\\n Score: 2000\"", play.Do("tap\nwait 10"));
         }
 
         [Fact]
@@ -126,6 +142,16 @@ namespace Tests
         }
 
         [Fact]
+        public void BackPressOpensTheCourtGamesOwnPauseOnly()
+        {
+            var play = new Play("court2");
+            play.Do("wait 1\n" + Start + "\nwait 3");
+            string trace = play.Do("back 0.1\nwait 1");
+            Assert.Contains("Player/BtnContinue: active=on", trace);
+            Assert.DoesNotContain("PausePanel", trace);
+        }
+
+        [Fact]
         public void BackKeyDoubleTapIsIgnoredShortAsksToQuitThenPausesLongOpensTheMenu()
         {
             var play = new Play("court2");
@@ -144,11 +170,11 @@ namespace Tests
         {
             var play = new Play("court2", () => PlayerPrefs.SetInt("Best", 321));
             Assert.Contains("BestScoreText: text=\"Best:321\"", play.Do("wait 0.1"));
-            Assert.Contains("BestScoreText: text=\"Hello World!\"", play.Do("tap\nput Football(Clone) BestScore"));
-            for (int i = 1; i < 19; i++) UIManager.Instance.HitBestScore();
-            Assert.Contains("If you hit me\\n one more time", play.Do("wait 0.1"));
-            UIManager.Instance.HitBestScore();
-            Assert.Contains("[scene loaded] Splash", play.Do("wait 1.5"));
+            Assert.Contains("BestScoreText: text=\"Hello World!\"", play.Do("tap\nput Football(Clone) BestScore\nwait 2.6"));
+            string trace = "";
+            for (int i = 0; i < 19 && !trace.Contains("one more time"); i++) trace += Kick(play, "BestScore");
+            Assert.Contains("If you hit me\\n one more time", trace);
+            Assert.Contains("[scene loaded] Splash", Kick(play, "BestScore"));
         }
 
         [Fact]
@@ -159,31 +185,34 @@ namespace Tests
             Assert.Contains("[sound] CarStart", start);
             Assert.Contains("[sound] CarEngine (loop)", start);
             Assert.Contains("Road: pos=", start);
+            Assert.Contains("AimBoard/Text: text=\"02000\"", start);
             Assert.NotEqual(0f, Manager.CarEnemy.m_CarWheel.m_Speed);
             var bombs = Object.FindObjectsOfType<ShootTarget>();
             Assert.Equal(3, bombs.Length);
             Assert.All(bombs, b => Assert.StartsWith("Mount_", b.transform.parent.name));
-            string hit = play.Do("tap\nput Football(Clone)#2 Exploder(Clone)");
+            string hit = Kick(play, "Exploder(Clone)");
             Assert.Contains("[sound] GetHit", hit);
-            Assert.Equal(2000 - Manager.PlayerScore, Manager.CarEnemy.HP);
+            Assert.Equal(2000 - Shown(hit, "ScoreBoard"), Manager.CarEnemy.HP);
         }
 
         [Fact]
-        public void CarShedsPartsByHpThenExplodesAndTheNextComes()
+        public void BombsComeUntilTheCarShedsItsPartsAndExplodesThenTheNextComes()
         {
             var play = new Play("Road");
-            play.Do(Start);
+            play.Do(Start + "\nwait 2");
             var car = Manager.CarEnemy;
-            car.ReduceHealth(1001);
+            string trace = "";
+            for (int i = 0; i < 20 && car.HP >= 1000; i++) trace += Kick(play, "Exploder(Clone)");
             Assert.Null(car.transform.Find("CarPartBox"));
             Assert.NotNull(car.transform.Find("CarPartFrame"));
-            car.ReduceHealth(500);
+            for (int i = 0; i < 20 && car.HP >= 0; i++) trace += Kick(play, "Exploder(Clone)");
             Assert.Null(car.transform.Find("CarPartFrame"));
-            car.ReduceHealth(500);
-            string trace = play.Do("wait 5");
+            trace += play.Do("wait 8");
             Assert.Contains("[sound] Explode", trace);
             Assert.NotSame(car, Manager.CarEnemy);
             Assert.False(car);
+            Assert.All(Object.FindObjectsOfType<ShootTarget>(), b => Assert.Same(Manager.CarEnemy.transform, b.transform.parent.parent.parent));
+            Assert.Equal(3, Object.FindObjectsOfType<ShootTarget>().Length);
         }
 
         [Fact]

@@ -1,3 +1,6 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Assets.Scripts;
 using Oculus.Platform;
 using UnityEngine;
 using Xunit;
@@ -8,11 +11,18 @@ namespace Tests
     {
         const string Menu = "MainMenu_garnodex";
         const string ToChapters = "wait 1\nlook Play\ntap\n";
+        const string ToBoosts = ToChapters + "look CItem_0\ntap\nlook SLItem_0\ntap\nwait 0.6\n";
+
+        static void NoChapterUnlocked()
+        {
+            Assert.DoesNotContain(PlayerPrefs.All.Keys, k => k.StartsWith("levelUnlocked_"));
+        }
 
         [Fact]
         public void NavigateChaptersPagesLevelsAndShop()
         {
-            var play = new Play(Menu, () => PlayerPrefs.SetInt("headmaster_levelstar_1", 2));
+            string stars = Play.Key("levelstar");
+            var play = new Play(Menu, () => PlayerPrefs.SetInt(stars, 2));
             string chapters = play.Do(ToChapters);
             Assert.Contains("ChapterWindowRoot: active=on", chapters);
             Assert.Contains("Gold: text=\"0\"", chapters);
@@ -30,13 +40,30 @@ namespace Tests
         }
 
         [Fact]
+        public void BackAfterALevelKeepsALockedChapterLocked()
+        {
+            var play = new Play("Level_1_1");
+            play.Do(Play.PassedLevel);
+            string trace = play.Do("back 0.1\nwait 0.3\nlook CItem_1\ntap");
+            Assert.Contains("Pay $0.99 to unlock this chapter", trace);
+            Assert.DoesNotContain("SublevelWindowRoot_2: active=on", trace);
+        }
+
+        [Fact]
+        public void OneTapActsOnceAfterReturnsToTheMenu()
+        {
+            string trace = Play.Run(Menu, "scene " + Menu + "\nscene " + Menu + "\n" + ToChapters);
+            Assert.Single(Regex.Matches(trace, @"\[sound\] back"));
+        }
+
+        [Fact]
         public void LockedChapterAsksToPayAndTheStoreAnswersUnpaid()
         {
             var play = new Play(Menu);
             play.Do(ToChapters);
             Assert.Contains("Pay $0.99 to unlock this chapter", play.Do("look CItem_1\ntap"));
             Assert.Contains("Purchase failed.", play.Do("look UnlockYes\ntap\nwait 0.1"));
-            Assert.Equal(0, PlayerPrefs.GetInt("levelUnlocked_2"));
+            NoChapterUnlocked();
             play.Do("look popupOk\ntap\nlook ChapterWindow\nlook CItem_1\ntap\noffline on");
             Assert.Contains("Network is unavailable", play.Do("look UnlockYes\ntap"));
             Assert.Contains("Pay $2.99 to unlock all chapters", play.Do("look popupOk\ntap\nlook UnlockAll\ntap"));
@@ -44,21 +71,28 @@ namespace Tests
         }
 
         [Fact]
-        public void PaidChapterUnlocksAndOpens()
+        public void PaidChapterUnlocksOnlyItselfAndOpens()
         {
-            var play = new Play(Menu, () => IAPStandIn.MarkPaid("com.Cyvolin.HeadMaster2", false));
+            string sku = Play.Skus<Payment>()[1];
+            var play = new Play(Menu, () => IAPStandIn.MarkPaid(sku, false));
             play.Do(ToChapters + "look CItem_2\ntap");
             string trace = play.Do("look UnlockYes\ntap\nwait 0.1");
             Assert.Contains("Chapter Balloon unlocked", trace);
             Assert.Contains("CItem_2/Content/Lock: active=off", trace);
-            Assert.Equal(1, PlayerPrefs.GetInt("levelUnlocked_3"));
+            Assert.DoesNotContain("ShopPopupPanel", trace + play.Do("wait 0.5"));
+            Assert.Equal(new[] { "levelUnlocked_3" }, PlayerPrefs.All.Keys.Where(k => k.StartsWith("levelUnlocked_")));
+            Assert.Equal(0, PlayerPrefs.GetInt("itemQuantity_2"));
         }
 
         [Fact]
-        public void AllChaptersOpenSaysSo()
+        public void PaidUnlockAllOpensEveryChapterThenSaysSo()
         {
-            string trace = Play.Run(Menu, ToChapters + "look UnlockAll\ntap", () => PlayerPrefs.SetInt("starsGot_headmaster", 40));
-            Assert.Contains("All chapters have been unlocked", trace);
+            string sku = Play.Skus<Payment>()[4];
+            var play = new Play(Menu, () => IAPStandIn.MarkPaid(sku, false));
+            play.Do(ToChapters + "look UnlockAll\ntap");
+            Assert.Contains("All chapters unlocked", play.Do("look UnlockYes\ntap\nwait 0.1"));
+            for (int chapter = 2; chapter <= 5; chapter++) Assert.Equal(1, PlayerPrefs.GetInt("levelUnlocked_" + chapter));
+            Assert.Contains("All chapters have been unlocked", play.Do("look popupOk\ntap\nlook ChapterWindow\nlook UnlockAll\ntap"));
         }
 
         [Fact]
@@ -73,12 +107,41 @@ namespace Tests
         }
 
         [Fact]
-        public void PaidBoostAddsThree()
+        public void PaidBoostAddsThreeToItselfOnly()
         {
-            var play = new Play(Menu, () => IAPStandIn.MarkPaid("com.Cyvolin.HeadMaster6", true));
+            string sku = Play.Skus<ShopPayment>()[1];
+            var play = new Play(Menu, () => IAPStandIn.MarkPaid(sku, true));
             play.Do("wait 1\nlook Weapon\ntap\nlook SItem_1\ntap");
             Assert.Contains("3 extra base balls(x3) bought", play.Do("look ShopYes\ntap\nwait 0.1"));
-            Assert.Equal(3, PlayerPrefs.GetInt("itemQuantity_2"));
+            Assert.Equal(new[] { 0, 3, 0 }, new[] { 1, 2, 3 }.Select(i => PlayerPrefs.GetInt("itemQuantity_" + i)));
+            NoChapterUnlocked();
+        }
+
+        [Fact]
+        public void EmptyBoostAsksToPayInSightAndFailsUnpaid()
+        {
+            var play = new Play(Menu);
+            play.Do(ToBoosts);
+            string prompt = play.Do("look boost_2\ntap");
+            Assert.Contains("ShopUnlockPanel: pos=(0, 47, -23)", prompt);
+            Assert.Contains("Pay $0.99 to buy 3 extra base balls(x3)?", prompt);
+            string failed = play.Do("look ShopYes\ntap\nwait 0.1");
+            Assert.Contains("ShopPopupPanel: pos=(0, 47, -23)", failed);
+            Assert.Contains("ShopPopupPanelText: text=\"Purchase failed.", failed);
+            Assert.Contains("ShopPopupPanel: pos=(9999, 9999, 9999)", play.Do("look ShopOk\ntap"));
+        }
+
+        [Fact]
+        public void PaidEmptyBoostAddsThreeAndTheBoostPanelShowsThem()
+        {
+            string sku = Play.Skus<ShopPayment>()[2];
+            var play = new Play(Menu, () => IAPStandIn.MarkPaid(sku, true));
+            play.Do(ToBoosts + "look boost_3\ntap");
+            string bought = play.Do("look ShopYes\ntap\nwait 0.1");
+            Assert.Contains("3 extra bomb balls(x3) bought", bought);
+            Assert.Contains("boost_3/Quantity: text=\"x3\"", bought);
+            Assert.Equal(3, PlayerPrefs.GetInt("itemQuantity_3"));
+            NoChapterUnlocked();
         }
 
         [Fact]
@@ -95,6 +158,7 @@ namespace Tests
             Assert.Contains("boost_1/Label: text=\"PICK\"", play.Do("wait 0.5\ntap"));
             Assert.Equal(0, PlayerPrefs.GetInt("extraScore"));
             Assert.Contains("Pay $0.99 to buy 3 extra bomb balls(x3)?", play.Do("look boost_3\ntap"));
+            Assert.Contains("ShopUnlockPanel: pos=(9999, 9999, 9999)", play.Do("look ShopNo\ntap"));
             string start = play.Do("look BoostPlay\ntap\nwait 1");
             Assert.Contains("[scene loaded] Loading", start);
             Assert.Equal("Level_1_1", PlayerPrefs.GetString("LevelLoaded"));
@@ -104,27 +168,22 @@ namespace Tests
         public void BoostBackTakesThePanelOut()
         {
             var play = new Play(Menu);
-            play.Do(ToChapters + "look CItem_0\ntap\nlook SLItem_0\ntap");
+            play.Do(ToBoosts);
             Assert.Contains("BoostPanel: pos=(99999, 99999, 99999)", play.Do("look BoostBack\ntap"));
         }
 
         [Fact]
-        public void ReturnFromAFailedLevelOpensItsChapter()
+        public void AFailedThirdLevelReopensItsChapter()
         {
-            string trace = Play.Run(Menu, "wait 0.1", () =>
-            {
-                PlayerPrefs.SetInt("headMasterLastLevel", 5);
-                PlayerPrefs.SetInt("headMasterLevelFail", 1);
-            });
-            Assert.Same(SelectManager.instance.m_sublevelWindow_2, SelectManager.instance.m_currentWindow);
-            Assert.Equal(0, PlayerPrefs.GetInt("headMasterLastLevel"));
-            Assert.Equal(0, PlayerPrefs.GetInt("headMasterLevelFail"));
+            Play.Run("Level_1_3", "wait 19");
+            Assert.Same(SelectManager.instance.m_sublevelWindow_1, SelectManager.instance.m_currentWindow);
         }
 
         [Fact]
-        public void ReturnAfterAPassedThirdLevelOpensTheChapterList()
+        public void APassedThirdLevelOpensTheChapterList()
         {
-            string trace = Play.Run(Menu, "wait 0.1", () => PlayerPrefs.SetInt("headMasterLastLevel", 3));
+            var play = new Play("Level_1_3");
+            play.Do("wait 7\nput Football(Clone) GroundTarget\nwait 12");
             Assert.Same(SelectManager.instance.m_chapterWindow, SelectManager.instance.m_currentWindow);
         }
 
@@ -134,25 +193,15 @@ namespace Tests
             Assert.Contains("global menu asked for", Play.Run(Menu, "wait 0.1\nback 1"));
         }
 
-        [Fact]
-        public void RestoringPurchasesOpensPaidChapters()
-        {
-            var play = new Play(Menu, () => IAPStandIn.MarkPaid("com.Cyvolin.HeadMaster4", false));
-            play.Do("wait 0.1");
-            Payment.m_Instance.ViewerPurchases();
-            string trace = play.Do("wait 0.1");
-            Assert.Equal(1, PlayerPrefs.GetInt("levelUnlocked_5"));
-            Assert.Contains("CItem_4/Content/Lock: active=off", trace);
-        }
-
         [Theory]
         [InlineData(7, null, false)]
         [InlineData(8, null, true)]
         [InlineData(0, "levelUnlocked_2", true)]
         public void SecondChapterOpensAtEightStarsOrWhenBought(int stars, string flag, bool open)
         {
+            string starsGot = Play.Key("starsGot");
             new Play("Splash");
-            PlayerPrefs.SetInt("starsGot_headmaster", stars);
+            PlayerPrefs.SetInt(starsGot, stars);
             if (flag != null) PlayerPrefs.SetInt(flag, 1);
             GameData_mc.GetAllData();
             Assert.Equal(!open, GameData_mc.g_chapters[1].isLocked);

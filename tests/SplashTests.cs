@@ -1,3 +1,4 @@
+using Assets.Scripts;
 using Oculus.Platform;
 using UnityEngine;
 using Xunit;
@@ -19,16 +20,19 @@ namespace Tests
         }
 
         [Fact]
-        public void OwnedPurchasesAreRestored()
+        public void OwnedPurchasesAreRestoredAndTheMenuOpensOnTheChapters()
         {
-            Play.Run("Splash", "wait 0.1", () =>
+            string chapter = Play.Skus<Payment>()[0], boost = Play.Skus<ShopPayment>()[0];
+            string trace = Play.Run("Splash", "wait 6.2", () =>
             {
-                IAPStandIn.MarkPaid("com.Cyvolin.HeadMaster1", false);
-                IAPStandIn.MarkPaid("com.Cyvolin.HeadMaster8", true);
+                IAPStandIn.MarkPaid(chapter, false);
+                IAPStandIn.MarkPaid(boost, true);
             });
             Assert.Equal(1, PlayerPrefs.GetInt("levelUnlocked_2"));
             Assert.Equal(3, PlayerPrefs.GetInt("itemQuantity_1"));
-            Assert.True(csGameSettings.itemsNotDelivered);
+            Assert.Contains("[scene loaded] MainMenu_garnodex", trace);
+            Assert.Same(SelectManager.instance.m_chapterWindow, SelectManager.instance.m_currentWindow);
+            Assert.Contains("CItem_1/Content/Lock: active=off", trace);
         }
 
         [Fact]

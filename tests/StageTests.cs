@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -33,13 +34,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ATapKicksNoBallOfItsOwnAndEveryScheduledBallIsKicked()
+        {
+            var play = new Play(Level);
+            play.Do("wait 5");
+            Assert.DoesNotContain("Football(Clone)", play.Do("tap"));
+            string trace = play.Do("wait 8");
+            Assert.Equal(3, Regex.Matches(trace, @"\[sound\] Kick").Count);
+            Assert.Contains("screenCanvas/ball: text=\"0 + 0\"", trace);
+        }
+
+        [Fact]
         public void NoHitFailsAndGoesBackToTheMenu()
         {
             string trace = Play.Run(Level, "wait 19");
             Assert.Contains("rating: text=\"FAIL\"", trace);
             Assert.Contains("[sound] fail", trace);
             Assert.Contains("[scene loaded] MainMenu_garnodex", trace);
-            Assert.Contains("pref headMasterLevelFail = 1", trace);
             Assert.False(PlayerPrefs.HasKey("levelStatus_2"));
         }
 
@@ -57,10 +68,11 @@ namespace Tests
             string result = play.Do("wait 9");
             Assert.Contains("rating: text=\"PASS\"", result);
             Assert.Contains("L3: text=\"NEW RECORD\"", result);
-            Assert.Equal(10, PlayerPrefs.GetInt("bestScore_headmaster_1"));
-            Assert.Equal(1, PlayerPrefs.GetInt("headmaster_levelstar_1"));
-            Assert.Equal(1, PlayerPrefs.GetInt("starsGot_headmaster"));
-            Assert.True(PlayerPrefs.HasKey("levelStatus_2"));
+            GameData_mc.GetAllData();
+            Assert.Equal(1, GameData_mc.g_levels[0].star);
+            Assert.Equal(1, GameData_mc.starsGot);
+            Assert.False(GameData_mc.g_levels[1].isLocked);
+            Assert.Contains("screenCanvas/L4: text=\"10\"", play.Do("scene " + Level + "\nwait 3"));
         }
 
         [Fact]
@@ -80,24 +92,21 @@ namespace Tests
             string result = play.Do("wait 5");
             Assert.Contains("rating: text=\"PERFECT\"", result);
             Assert.Contains("fireWork_3: active=on", result);
-            Assert.Equal(3, PlayerPrefs.GetInt("starsGot_headmaster"));
+            GameData_mc.GetAllData();
+            Assert.Equal(3, GameData_mc.starsGot);
         }
 
         [Fact]
         public void KeeperHitIsWellDoneAndAThirdLevelUnlocksNothing()
         {
-            var play = new Play("Level_1_3", () =>
-            {
-                PlayerPrefs.SetInt("headmaster_levelstar_3", 1);
-                PlayerPrefs.SetInt("starsGot_headmaster", 1);
-                // The menu that starts a level has read the saved stars.
-                GameData_mc.GetAllData();
-            });
-            play.Do(FirstBallInTheAir);
+            var play = new Play("Level_1_3");
+            play.Do(FirstBallInTheAir + "\nput Football(Clone) GroundTarget\nwait 12");
+            play.Do("scene Level_1_3\n" + FirstBallInTheAir);
             Assert.Contains("screenCanvas/L4: text=\"50\"", play.Do("put Football(Clone) GoalKeeper"));
             Assert.Contains("rating: text=\"WELL DONE\"", play.Do("wait 10"));
-            Assert.Equal(2, PlayerPrefs.GetInt("headmaster_levelstar_3"));
-            Assert.Equal(2, PlayerPrefs.GetInt("starsGot_headmaster"));
+            GameData_mc.GetAllData();
+            Assert.Equal(2, GameData_mc.g_levels[2].star);
+            Assert.Equal(2, GameData_mc.starsGot);
             Assert.False(PlayerPrefs.HasKey("levelStatus_4"));
         }
 
@@ -187,7 +196,7 @@ namespace Tests
             var play = new Play(Level);
             string trace = play.Do("wait 5\nback 0.1\nwait 0.3\nlook MainMenu\ntap\nwait 1.5");
             Assert.Contains("[scene loaded] MainMenu_garnodex", trace);
-            Assert.Equal(1, PlayerPrefs.GetInt("headMasterLastLevel") + 1);
+            Assert.Same(SelectManager.instance.m_sublevelWindow_1, SelectManager.instance.m_currentWindow);
         }
 
         [Fact]

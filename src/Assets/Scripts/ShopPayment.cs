@@ -181,6 +181,8 @@ namespace Assets.Scripts
 
 	    private void LaunchCheckoutFlowCallback(RequestState arg1, Purchase arg2, string arg3)
 	    {
+	        // Only this bridge's own checkout: BuyItem shows wait until the result comes.
+	        if (!wait.activeSelf) return;
 	        if (arg1 == RequestState.Success)
 	        {
                 // A successful checkout is consumed straight away; the item is only credited once
