@@ -199,7 +199,6 @@ namespace Example
                 else if (c is CanvasRenderer cr && (all || cr.GetAlpha() != 1f)) yield return Pair("alpha", F(cr.GetAlpha(), "0.00"));
                 else if (c is SpriteRenderer sprite && (all || sprite.color.a != 1f)) yield return Pair("alpha", F(sprite.color.a, "0.00"));
                 else if (c is CanvasGroup group && (all || group.alpha != 1f)) yield return Pair("group alpha", F(group.alpha, "0.00"));
-                else if (c is weldarex.Display7Seg seg) yield return Pair("digit", seg.shownChar.ToString());
                 else if (c is Animator anim && (all || anim.state != "")) yield return Pair("anim", anim.state);
                 else if (c is Behaviour b && !(c is MonoBehaviour) && (all || !b.enabled)) yield return Pair(c.GetType().Name, b.enabled ? "on" : "off");
             }
@@ -249,7 +248,7 @@ namespace Example
             var shot = new Dictionary<string, string>();
             foreach (var go in Engine.Objects())
             {
-                if (go.transform.root.name.StartsWith("[") || Scenes.IsSegment(go)) continue;
+                if (go.transform.root.name.StartsWith("[")) continue;
                 string key = Key(go);
                 shot[key + "|active"] = go.activeSelf ? "on" : "off";
                 foreach (var p in State(go, true)) shot[key + "|" + p.Key] = p.Value;
@@ -310,7 +309,7 @@ namespace Example
                 case "text": return value != "\"\"";
                 case "fill": case "alpha": case "group alpha": case "tint": return value != "1.00";
                 case "image": return value == "off";
-                case "digit": case "anim": return value != "" && value != " ";
+                case "anim": return value != "";
                 case "pos": case "scale": case "rot": return true;
                 default: return value == "off";
             }

@@ -30,13 +30,6 @@ namespace Example
 
         public static bool IsLevel(string name) { return Regex.IsMatch(name ?? "", @"^Level_[1-6]_[1-3]$"); }
 
-        /// <summary>Segments of a seven-segment digit: the trace shows the digit instead.</summary>
-        public static bool IsSegment(GameObject go)
-        {
-            var parent = go.transform.parent;
-            return parent != null && parent.GetComponent<weldarex.Display7Seg>() != null;
-        }
-
         // ---- helpers ----
 
         static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)

@@ -47,9 +47,11 @@ namespace Tests
         public void FieldsHoldTwelveAndDeleteOnEmptyDoesNothing()
         {
             var play = new Play("Login");
-            play.Do("press Key_Delete");
+            var name = GameObject.Find("UserName").GetComponent<UnityEngine.UI.Text>();
+            Assert.DoesNotContain("[host]", play.Do("press Key_Delete"));
+            Assert.Equal("", name.text);
             for (int i = 0; i < 13; i++) play.Do("press Key_z");
-            Assert.Equal("zzzzzzzzzzzz", GameObject.Find("UserName").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("zzzzzzzzzzzz", name.text);
         }
 
         [Fact]
@@ -59,14 +61,6 @@ namespace Tests
             Assert.Contains("Watermark: active=off", play.Do("wait 0.1"));
             Assert.Contains("[quit]", play.Do("press ExitButton"));
             Assert.True(Engine.QuitRequested);
-        }
-
-        [Fact]
-        public void WatermarkShowsItsText()
-        {
-            var play = new Play("Login", () => csUtilsSettings.m_Watermark = "demo");
-            play.Do("wait 0.1");
-            Assert.Equal("demo", GameObject.Find("Watermark").GetComponent<TextMesh>().text);
         }
 
         [Fact]
@@ -133,11 +127,6 @@ namespace Tests
             Assert.NotNull(Leaderboards.WriteEntry("best", 10));
             Assert.NotNull(Leaderboards.GetNextEntries(new Oculus.Platform.Models.LeaderboardEntryList { NextUrl = "next" }));
             Assert.Throws<UnityException>(() => new StandalonePlatform().InitializeInEditor());
-            Assert.True(new StandalonePlatform().Initialize("token"));
-            Assert.True(new WindowsPlatform().Initialize("app"));
-            PlatformSettings.Instance = ScriptableObject.CreateInstance<PlatformSettings>();
-            PlatformSettings.AppID = "1234";
-            Assert.Equal("1234", PlatformSettings.AppID);
         }
     }
 }

@@ -11,7 +11,6 @@ namespace DG.Tweening
         internal float duration, elapsed;
         internal System.Action<float> apply;
         internal bool killed;
-        public void Kill() { killed = true; }
     }
 
     public static class ShortcutExtensions

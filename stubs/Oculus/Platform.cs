@@ -172,9 +172,6 @@ namespace Oculus.Platform.Models
 
     public class Product
     {
-        public string Sku;
-        public string Name;
-        public string FormattedPrice;
     }
 
     public class PurchaseList : List<Purchase> { }

@@ -18,9 +18,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; Engine.Output("[particle] " + name); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { Engine.Output("[particle] " + name); }
     }
 
     public class AudioClip : Object
@@ -69,14 +67,12 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = new Color(1, 1, 1);
     }
 
     /// <summary>Device bridge: there is no Android device here, so nothing real comes back.</summary>
-    public class AndroidJavaObject : System.IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public T GetStatic<T>(string fieldName) { return default(T); }
-        public void Dispose() { }
     }
 }

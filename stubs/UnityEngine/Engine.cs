@@ -21,7 +21,6 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly HashSet<GameObject> kept = new HashSet<GameObject>();
         static readonly List<Object> toDestroy = new List<Object>();
-        static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
         static readonly List<string> pendingLoads = new List<string>();
         internal static readonly List<AsyncOperation> asyncLoads = new List<AsyncOperation>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -53,7 +52,6 @@ namespace UnityEngine
             objects.Clear();
             kept.Clear();
             toDestroy.Clear();
-            timedDestroy.Clear();
             pendingLoads.Clear();
             asyncLoads.Clear();
             Physics.contacts.Clear();
@@ -258,20 +256,13 @@ namespace UnityEngine
 
         // ---- destruction ----
 
-        internal static void Destroy(Object o, float t)
+        internal static void Destroy(Object o)
         {
-            if (!o) return;
-            if (t > 0) timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, o));
-            else if (!toDestroy.Contains(o)) toDestroy.Add(o);
+            if (o && !toDestroy.Contains(o)) toDestroy.Add(o);
         }
 
         static void EndOfFrame()
         {
-            foreach (var due in timedDestroy.Where(p => p.Key <= Time.time + 1e-4f).ToList())
-            {
-                timedDestroy.Remove(due);
-                Destroy(due.Value, 0);
-            }
             var list = toDestroy.ToList();
             toDestroy.Clear();
             foreach (var o in list) DestroyNow(o);

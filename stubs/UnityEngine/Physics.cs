@@ -25,8 +25,6 @@ namespace UnityEngine
             velocity += Change(force, mode);
         }
 
-        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
             if (isKinematic || freezeRotation) return;
@@ -150,7 +148,6 @@ namespace UnityEngine
         public Collider collider;
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
         public Transform transform { get { return collider.transform; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
         public Vector3 relativeVelocity;
     }
 

@@ -101,16 +101,9 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static int GetInt(string key, int def = 0) { return Values.TryGetValue(key, out var v) && int.TryParse(v, out int i) ? i : def; }
-        public static float GetFloat(string key, float def = 0f)
-        {
-            return Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : def;
-        }
         public static string GetString(string key, string def = "") { return Values.TryGetValue(key, out var v) ? v : def; }
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value.Replace("\n", " ")); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         static void Set(string key, string value)
         {
@@ -159,7 +152,6 @@ namespace UnityEngine
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static AsyncOperation LoadLevelAsync(string name) { return AsyncOperation.Queue(name, false); }
-        public static AsyncOperation LoadLevelAsync(int index) { return AsyncOperation.Queue(Engine.NameOf(index), false); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { return AsyncOperation.Queue(name, true); }
     }
 

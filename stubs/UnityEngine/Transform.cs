@@ -70,7 +70,6 @@ namespace UnityEngine
             set { localRot = parentTransform == null ? value.Safe() : Quaternion.Inverse(parentTransform.rotation) * value.Safe(); }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
