@@ -18,17 +18,17 @@ namespace Tests
         int balls = 1;
 
         /// <summary>Kicks the next ball and puts it on the named target, then waits out the kick lock.</summary>
-        string Kick(Play play, string target, float wait = 2.6f)
+        string Kick(Play play, string target, string wait = "2.6")
         {
             balls++;
-            return play.Do("tap\nput Football(Clone)#" + balls + " " + target + "\nwait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            return play.Do("tap\nput Football(Clone)#" + balls + " " + target + "\nwait " + wait);
         }
 
         /// <summary>Kicks ball after ball onto the target until the trace shows the text.</summary>
         string KickUntil(Play play, string target, string text)
         {
             string trace = "";
-            for (int i = 0; i < 40 && !trace.Contains(text); i++) trace += Kick(play, target, 4.1f);
+            for (int i = 0; i < 40 && !trace.Contains(text); i++) trace += Kick(play, target, "4.1");
             return trace;
         }
 
@@ -85,7 +85,7 @@ namespace Tests
             Assert.False(GameObject.Find("ScareBack").GetComponent<Animator>().GetBool("IsStatic"));
             string fourth = KickUntil(play, "Board(Clone)", "AimBoard/Text: text=\"01000\"");
             Assert.DoesNotContain("Bucket(Clone)", fourth);
-            string wave = Kick(play, "Board(Clone)", 4.1f);
+            string wave = Kick(play, "Board(Clone)", "4.1");
             Assert.Contains("Bucket(Clone)", wave);
             int chances = Shown(wave, "ChanceBoard");
             Assert.Equal(chances + 4, Shown(Kick(play, "Bucket(Clone)"), "ChanceBoard"));
