@@ -1238,8 +1238,8 @@ public class GameManager : MonoBehaviour
 		m_audioCtrl.PlaySoundWithVol("Yeah", 1);
 
         // This reads LevelAddBalls before GameLevel goes up, so the bonus depends on the level
-        // just finished. The last entry gives 10.
-        BallNum += LevelAddBalls [GameLevel];
+        // just finished. The last entry gives 10, and so does every level after it.
+        BallNum += LevelAddBalls [Mathf.Min(GameLevel, LevelAddBalls.Length - 1)];
         UIManager.Instance.chanceP.SetChance(BallNum);
 
         yield return new WaitForSeconds(2);

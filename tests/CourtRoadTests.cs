@@ -209,8 +209,23 @@ namespace Tests
             Assert.Null(car.transform.Find("CarPartFrame"));
             trace += play.Do("wait 8");
             Assert.Contains("[sound] Explode", trace);
-            Assert.NotSame(car, Manager.CarEnemy);
-            Assert.False(car);
+            NextCarComesWithBombs(car);
+            // The second car adds the last bonus, 10 balls, and the third comes with its bombs too.
+            car = Manager.CarEnemy;
+            int left = 0;
+            for (int i = 0; i < 40 && car.HP >= 0; i++)
+            {
+                left = Manager.BallNum;
+                trace = Kick(play, "Exploder(Clone)");
+            }
+            Assert.Equal(left - 1 + 10, Shown(trace + play.Do("wait 8"), "ChanceBoard"));
+            NextCarComesWithBombs(car);
+        }
+
+        static void NextCarComesWithBombs(jwCarManager gone)
+        {
+            Assert.NotSame(gone, Manager.CarEnemy);
+            Assert.False(gone);
             Assert.All(Object.FindObjectsOfType<ShootTarget>(), b => Assert.Same(Manager.CarEnemy.transform, b.transform.parent.parent.parent));
             Assert.Equal(3, Object.FindObjectsOfType<ShootTarget>().Length);
         }
