@@ -25,26 +25,25 @@ public class AddScoreManager : MonoBehaviour {
         switch (score)
         {
             case 5:
-                // An all-zero Quaternion is not a valid unit rotation, unlike Quaternion.identity.
-                this.score = Instantiate(add_5, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+                this.score = Instantiate(add_5, position, Quaternion.identity) as GameObject;
                 break;
             case 10:
-                this.score = Instantiate(add_10, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+                this.score = Instantiate(add_10, position, Quaternion.identity) as GameObject;
                 break;
             case 20:
-                this.score = Instantiate(add_20, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+                this.score = Instantiate(add_20, position, Quaternion.identity) as GameObject;
                 break;
             case 30:
-                this.score = Instantiate(add_30, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+                this.score = Instantiate(add_30, position, Quaternion.identity) as GameObject;
                 break;
             case 40:
-                this.score = Instantiate(add_40, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+                this.score = Instantiate(add_40, position, Quaternion.identity) as GameObject;
                 break;
             case 50:
-                this.score = Instantiate(add_50, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+                this.score = Instantiate(add_50, position, Quaternion.identity) as GameObject;
                 break;
             case 100:
-                this.score = Instantiate(add_100, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+                this.score = Instantiate(add_100, position, Quaternion.identity) as GameObject;
                 break;
             default:
                 break;

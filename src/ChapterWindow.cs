@@ -350,7 +350,7 @@ public class ChapterWindow : BaseWindow
             // Tapping the item already acted on does nothing until the selection is cleared.
             if (m_currentItem == null || m_currentItem != go)
             {
-                m_currentItem = go;
+                Select(go);
                 Play();
             }
         }

@@ -215,7 +215,7 @@ public class EndlessGameManager : MonoBehaviour
 
                 if (currLevel == 0)
                 {
-                    string[] temp = new string[100];
+                    string[] temp = new string[soccers.Length];
                     // Fields from the third up to the fourth-from-last are ball entries of the
                     // form point,time,type; the last three fields are skipped, and entries beyond
                     // 200 overflow the soccers array.

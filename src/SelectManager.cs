@@ -591,8 +591,6 @@ public class SelectManager : MonoBehaviour {
 	}
 	public void ShowWindow(WindowState state)
 	{
-		// SublevelWionow_4 to 6 have no case, so they show nothing but are still stored in
-		// m_state.
 		switch (state) 
 		{
 		case WindowState.None:
@@ -614,6 +612,15 @@ public class SelectManager : MonoBehaviour {
 			break;
 		case WindowState.SublevelWionow_3:
 			ShowWindow (m_sublevelWindow_3);
+			break;
+		case WindowState.SublevelWionow_4:
+			ShowWindow (m_sublevelWindow_4);
+			break;
+		case WindowState.SublevelWionow_5:
+			ShowWindow (m_sublevelWindow_5);
+			break;
+		case WindowState.SublevelWionow_6:
+			ShowWindow (m_sublevelWindow_6);
 			break;
 		}
 		m_state = state;

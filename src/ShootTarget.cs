@@ -58,10 +58,10 @@ public class ShootTarget : MonoBehaviour {
 
 	void OnCollisionEnter(Collision Other)
 	{
-		if (Other.collider.tag.Equals("Ground"))
+		if (Other.collider.tag.Equals("Ground") && !Scored)
 		{
-			// Reaching the ground stops every coroutine, including the movement loops and
-			// GetShot's delayed destroy.
+			// Reaching the ground stops the movement loops; a shot target keeps GetShot's
+			// delayed destroy.
 			StopAllCoroutines();
 		}
 		if (Other.collider.tag.Equals("Football"))

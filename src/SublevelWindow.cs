@@ -153,7 +153,7 @@ public class SublevelWindow : BaseWindow
 		{
 			if(m_currentItem == null || m_currentItem != go)
 			{
-				m_currentItem = go;
+				Select(go);
 				Play ();
 			}
 		}

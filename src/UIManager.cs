@@ -62,8 +62,8 @@ public class UIManager : MonoBehaviour {
 
     /// <summary>
     /// Runs up to 0.5 s but divides by 0.3, so timer/0.3 starts above 1 and Lerp clamps alpha to 1
-    /// until timer drops below 0.3. The object is deactivated even if ShowGetBallTutorial
-    /// interrupted the loop.
+    /// until timer drops below 0.3. The object stays active if ShowGetBallTutorial interrupted
+    /// the loop.
     /// </summary>
     IEnumerator HideTapHint(){
         float timer = 0.5f;
@@ -73,7 +73,8 @@ public class UIManager : MonoBehaviour {
             TutorialObj.alpha = Mathf.Lerp(0, 1, timer / 0.3f);
             yield return null;
         }
-        TutorialObj.gameObject.SetActive(false);
+        if (!HintShow)
+            TutorialObj.gameObject.SetActive(false);
     }
 
     /// <summary>

@@ -28,6 +28,7 @@ public class csCarRunning : MonoBehaviour
 
     public void StartCar(float givenSpeed)
     {
+        StopAllCoroutines();
         StartCoroutine(StartCarI(givenSpeed));
     }
 

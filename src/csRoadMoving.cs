@@ -24,6 +24,7 @@ public class csRoadMoving : MonoBehaviour
 
     public void StartRoad(float givenSpeed)
     {
+        StopAllCoroutines();
         StartCoroutine(StartRoadI(givenSpeed));
     }
 

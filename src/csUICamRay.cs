@@ -19,6 +19,7 @@ public class csUICamRay : MonoBehaviour
     public Image m_TargetImgNode;
     float FillTime = 0;
     private bool m_ButtonLocked = false;
+    Collider m_FillCollider;
     public Transform thisT;
 
     public bool m_UseMouseLook = true;
@@ -96,6 +97,13 @@ public class csUICamRay : MonoBehaviour
                 {
                     m_TargetImg.enabled = true;
                     m_TargetImgNode.enabled = true;
+                }
+
+                // A button the gaze moves onto starts its fill from zero.
+                if (ahit.collider != m_FillCollider)
+                {
+                    m_FillCollider = ahit.collider;
+                    FillTime = 0;
                 }
 
                 if (ahit.collider.name == "Button_Start")
@@ -223,9 +231,8 @@ public class csUICamRay : MonoBehaviour
         }
         else
         {
-            // When the ray hits nothing, the state is reset only if FillTime is above zero, so the
-            // lock can remain set.
-            if (FillTime > 0)
+            // When the ray hits nothing, the fill and the lock are reset, as on a background.
+            if (FillTime > 0 || m_TargetImgNode.fillAmount > 0 || m_ButtonLocked)
             {
                 FillTime = 0;
                 m_TargetImgNode.fillAmount = 0;

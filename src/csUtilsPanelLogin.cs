@@ -135,6 +135,12 @@ public class csUtilsPanelLogin : MonoBehaviour
                 PlayerPrefs.SetString("Password", m_PasswordText.text);
                 PlayerPrefs.SetInt("RemeberPWD", 1);
             }
+            else
+            {
+                PlayerPrefs.SetString("UserName", string.Empty);
+                PlayerPrefs.SetString("Password", string.Empty);
+                PlayerPrefs.SetInt("RemeberPWD", 0);
+            }
             CheckIEMIState = 0;
             Application.LoadLevel(1);
         }
@@ -147,12 +153,19 @@ public class csUtilsPanelLogin : MonoBehaviour
                 PlayerPrefs.SetString("Password", m_PasswordText.text);
                 PlayerPrefs.SetInt("RemeberPWD", 1);
             }
+            else
+            {
+                PlayerPrefs.SetString("UserName", string.Empty);
+                PlayerPrefs.SetString("Password", string.Empty);
+                PlayerPrefs.SetInt("RemeberPWD", 0);
+            }
             CheckIEMIState = 4;
             CheckIEMI();
         }
 
         else if (CheckIEMIState == 5)//过滤手机失败
         {
+            CheckIEMIState = 0;
             m_TipsText.text = "提示：该设备不允许使用本游戏";
             m_TipsGroup.alpha = 1f;
             StartCoroutine("TipsFadeOut");
@@ -164,6 +177,7 @@ public class csUtilsPanelLogin : MonoBehaviour
         }
         else if (CheckIEMIState == 7)//禁止运行
         {
+            CheckIEMIState = 0;
             m_TipsText.text = "提示：该设备不允许使用本游戏";
             m_TipsGroup.alpha = 1f;
             StartCoroutine("TipsFadeOut");
@@ -176,6 +190,11 @@ public class csUtilsPanelLogin : MonoBehaviour
         AVQuery<AVObject> query = new AVQuery<AVObject>("IEMIWhiteList").WhereEqualTo("userID", userId).WhereEqualTo("IEMI", enSNCode);
         query.FindAsync().ContinueWith(t =>
         {
+            if (t.IsFaulted || t.IsCanceled)
+            {
+                CheckIEMIState = 1;
+                return;
+            }
             IEnumerable<AVObject> results = t.Result;
             int count = results.Count();
             if (count == 0)//查无结果，不让登录

@@ -120,8 +120,8 @@ public class jwCarManager : MonoBehaviour {
 	{
 		if (HP > 0)
 		{
-			// Below 1000 the box or turret drops, below 500 the frame drops, and below 0 the car
-			// explodes. For example, 2000 minus a 1200 hit leaves 800 and drops only the box.
+			// Below 1000 the box or turret drops, below 500 the frame drops, and at 0 or below the
+			// car explodes. For example, 2000 minus a 1200 hit leaves 800 and drops only the box.
 			HP -= reduceNum;
 
 			if (HP < 1000)
@@ -142,9 +142,9 @@ public class jwCarManager : MonoBehaviour {
 				StartCoroutine(CarPartDrop(PartType.Frame));
 			}
 
-			if (HP < 0)
+			if (HP <= 0)
 			{
-				// HP is now negative, so the HP > 0 check ignores later hits and the explosion
+				// HP is now 0 or below, so the HP > 0 check ignores later hits and the explosion
 				// starts only once.
 				StartCoroutine(CarExplode());
 				GameManager.Instance.StopBall();

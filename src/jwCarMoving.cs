@@ -37,9 +37,9 @@ public class jwCarMoving : MonoBehaviour {
 
 		if(RotateSpeed != 0)
 		{
-			// Spin drops by 1 per second and is compared with exactly zero. RotateCar(5) slows to
-			// a stop after about 5 s, then turns the other way.
-			RotateSpeed -= Time.deltaTime;
+			// Spin drops by 1 per second and stops at zero. RotateCar(5) slows to a stop after
+			// 5 s.
+			RotateSpeed = Mathf.Max(RotateSpeed - Time.deltaTime, 0f);
 			transform.Rotate(Vector3.left, RotateSpeed * 60 * Time.deltaTime);
 		}
 

@@ -193,6 +193,9 @@ namespace Tests
             string hit = Kick(play, "Exploder(Clone)");
             Assert.Contains("[sound] GetHit", hit);
             Assert.Equal(2000 - Shown(hit, "ScoreBoard"), Manager.CarEnemy.HP);
+            // A hit that takes HP to exactly zero blows the car up.
+            Manager.CarEnemy.ReduceHealth((int)Manager.CarEnemy.HP);
+            Assert.Contains("[sound] Explode", play.Do("wait 3"));
         }
 
         [Fact]
@@ -205,7 +208,7 @@ namespace Tests
             for (int i = 0; i < 20 && car.HP >= 1000; i++) trace += Kick(play, "Exploder(Clone)");
             Assert.Null(car.transform.Find("CarPartBox"));
             Assert.NotNull(car.transform.Find("CarPartFrame"));
-            for (int i = 0; i < 20 && car.HP >= 0; i++) trace += Kick(play, "Exploder(Clone)");
+            for (int i = 0; i < 20 && car.HP > 0; i++) trace += Kick(play, "Exploder(Clone)");
             Assert.Null(car.transform.Find("CarPartFrame"));
             trace += play.Do("wait 8");
             Assert.Contains("[sound] Explode", trace);
@@ -213,7 +216,7 @@ namespace Tests
             // The second car adds the last bonus, 10 balls, and the third comes with its bombs too.
             car = Manager.CarEnemy;
             int left = 0;
-            for (int i = 0; i < 40 && car.HP >= 0; i++)
+            for (int i = 0; i < 40 && car.HP > 0; i++)
             {
                 left = Manager.BallNum;
                 trace = Kick(play, "Exploder(Clone)");

@@ -81,6 +81,11 @@ namespace Tests
             play.Do("look Button_Start\nwait 1.5\nlook Btn_Character2\nwait 1.5");
             Assert.DoesNotContain("fill=", play.Do("wait 1\nlook Btn_Character3\nwait 0.5"));
             Assert.Contains("Head/CursorFill: fill=0.4", play.Do("look PrepareBackground\nlook Btn_Item1\nwait 0.5"));
+            // A gaze moved straight on to the next button starts its fill from zero.
+            Assert.Contains("Head/CursorFill: fill=0.02", play.Do("wait 0.6\nlook Btn_Item2"));
+            // A fired button is released by a gaze into empty space too.
+            play.Do("wait 1.5\naxis Mouse Y 7.5\nwait 0.02\naxis Mouse Y 0\nwait 0.1\naxis Mouse Y -7.5\nwait 0.02\naxis Mouse Y 0");
+            Assert.Contains("Head/CursorFill: fill=0.4", play.Do("wait 0.5"));
         }
 
         [Fact]

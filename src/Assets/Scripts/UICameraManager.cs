@@ -209,6 +209,8 @@ namespace Assets.Scripts
                             {
                                 return ResetAndSendAction(eBackButtonAction.SHORT_PRESS);
                             }
+                            // A second release too late for a double tap counts as nothing.
+                            return ResetAndSendAction(eBackButtonAction.NONE);
                         }
                         else if (delta < longPressDelay)
                         {
@@ -223,8 +225,9 @@ namespace Assets.Scripts
         void Update()
         {
             eBackButtonAction backButtonAction = HandleBackButtonState();
-            // Only a short press toggles pause; double taps and long presses are ignored here.
-            if (backButtonAction == eBackButtonAction.SHORT_PRESS)
+            // Only a short press toggles pause; double taps and long presses are ignored here, and
+            // so is every press while the game-end panel is shown.
+            if (backButtonAction == eBackButtonAction.SHORT_PRESS && !gameEndPanel.activeSelf)
             {
                 if (!isPaused)
                 {
