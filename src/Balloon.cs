@@ -57,7 +57,7 @@ public class Balloon : TargetBase {
             m_audioCtrl = GameManager.Instance.m_audioCtrl;
         }
         m_audioCtrl.PlaySoundWithVol("balloon", 1);
-        this.explosion = Instantiate(explosionPrefab, thisT.position, thisT.transform.rotation) as GameObject;
+        this.explosion = Instantiate(explosionPrefab, thisT.position, thisT.rotation) as GameObject;
         Destroy(this.gameObject);
     }
 

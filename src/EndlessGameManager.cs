@@ -89,7 +89,6 @@ public class EndlessGameManager : MonoBehaviour
 		// Game time runs 25 percent fast, which also speeds every Invoke, WaitForSeconds and
 		// deltaTime-based fade in this scene.
 		Time.timeScale = 1.25f;
-        m_Instance = this;
 		screen = UICameraManager.m_Instance.transform.FindChildByName ("fadeAway").GetComponent<UnityEngine.UI.Image> ();
         screenCanvas = GameObject.Find("screenCanvas").transform;
         L1 = screenCanvas.FindChild("L1").GetComponent<Text>();

@@ -233,7 +233,6 @@ public class FootBallMove : MonoBehaviour
             if (transform.position.z < Other.transform.position.z)
             {
                 m_Target = Other.GetComponent<ShootTarget>();
-                Vector3 relativePos = m_Target.transform.position - thisT.position;
                 // Multiplying by -5 reverses the ball and throws it back five times faster.
                 thisR.velocity = thisR.velocity * (-5f);
                 m_Target.ExplodeThisTarget();

@@ -9,7 +9,7 @@ public class HeadCollider : MonoBehaviour {
 	{
 		if (Other.tag.Equals("Football"))
 		{
-			GameManager.Instance.EndAndShoot(Other.gameObject as GameObject);
+			GameManager.Instance.EndAndShoot(Other.gameObject);
 		}
 	}
 }

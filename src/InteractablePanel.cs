@@ -53,7 +53,7 @@ public class InteractablePanel : MonoBehaviour {
         if (FillTime < 1f)
         {
             // Uses unscaled time so the ring still fills when the game is paused with timeScale 0.
-            FillTime += Time.unscaledDeltaTime * 0.8f; ;
+            FillTime += Time.unscaledDeltaTime * 0.8f;
         }
         Fill.fillAmount = FillTime;
 
@@ -80,7 +80,6 @@ public class InteractablePanel : MonoBehaviour {
         BtnLock = true;
         Fill.enabled = false;
         float NowTime = 0f;
-        NowTime = 0f;
         while (NowTime < 0.2f)
         {
             NowTime += Time.unscaledDeltaTime;

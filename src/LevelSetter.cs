@@ -20,7 +20,6 @@ public class LevelSetter : MonoBehaviour {
 
     public void SetLevel(int Level)
     {
-        string score = Level.ToString();
-        m_ScoreText.text = score;
+        m_ScoreText.text = Level.ToString();
     }
 }

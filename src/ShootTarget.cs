@@ -144,7 +144,6 @@ public class ShootTarget : MonoBehaviour {
 
 	IEnumerator MoveHor()
 	{
-		float XPos = transform.position.x;
 		bool Left = true;
 		// Lanes repeat every four positions: PosNum 1..4 give 0..3 and 5 wraps to 0. PosNum 0
 		// gives -1, because the C# remainder keeps the sign.

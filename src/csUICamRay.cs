@@ -75,7 +75,6 @@ public class csUICamRay : MonoBehaviour
     void Update()
     {
 
-        Vector3 arrayP = thisT.position + transform.forward * 120;
         aray = new Ray(thisT.position, transform.forward * 500);
         if (Physics.Raycast(aray, out ahit))
         {
@@ -249,8 +248,6 @@ public class csUICamRay : MonoBehaviour
             {
                 thisT.position = Vector3.Lerp(thisT.position, new Vector3(m_Target.position.x, m_Target.position.y + 0.3f, thisT.position.z), 0.1f);
             }
-
-            Vector3 vecFire = Vector3.Cross(thisT.forward, Vector3.forward);
 
             if (!m_IsLockedRotate)
             {

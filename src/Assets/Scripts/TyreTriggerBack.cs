@@ -10,7 +10,7 @@ namespace Assets.Scripts
             // through the tyre in order.
             if (ote.tag.Equals("Football") && ote.GetComponent<FootBallMove>().hasPassedFront)
             {
-                ote.GetComponent<FootBallMove>().isBoosted = true;;
+                ote.GetComponent<FootBallMove>().isBoosted = true;
             }
         }
     }

@@ -172,11 +172,6 @@ namespace Assets.Scripts
                     }
 
                     float delta = Time.realtimeSinceStartup - initialDownTime;
-                    if (delta > shortPressDelay)
-                    {
-                        float progress = (delta - shortPressDelay) / (longPressDelay - shortPressDelay);
-                    }
-
                     if (delta > longPressDelay)
                     {
                         return ResetAndSendAction(eBackButtonAction.LONG_PRESS);
@@ -243,7 +238,6 @@ namespace Assets.Scripts
                 return;
             // Gaze ray from this camera along its forward, up to 500 units; it only runs while
             // paused or at game end.
-            Vector3 forward = thisT.position + thisT.forward * 500;
             Ray ray = new Ray(thisT.position, thisT.forward * 500);
             RaycastHit result;
 

@@ -32,7 +32,7 @@ namespace Oculus.Platform
 				// access, and AppID throws NullReferenceException.
 				if (instance == null)
 				{
-					instance = (Resources.Load<PlatformSettings>("OculusPlatformSettings") as PlatformSettings);
+					instance = Resources.Load<PlatformSettings>("OculusPlatformSettings");
 				}
 				return instance;
 			}
