@@ -18,12 +18,12 @@ using UnityEngine.UI;
 
             m_ScoreText.text = score;
 
-            string s1 = string.Empty;
+            string padded = string.Empty;
             for (int i = 0; i < (5 - score.Length); i++)
             {
-                s1 += "0";
+                padded += "0";
             }
-            s1 += score;
-            m_ScoreText.text = s1;
+            padded += score;
+            m_ScoreText.text = padded;
         }
     }

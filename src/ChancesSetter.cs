@@ -8,15 +8,15 @@ using weldarex;
 /// </summary>
 public class ChancesSetter : MonoBehaviour {
 
-    Text m_ScoreText;
+    Text m_ChancesText;
 
     void Awake()
     {
-        m_ScoreText = transform.GetChildComponent<Text>("Text");
+        m_ChancesText = transform.GetChildComponent<Text>("Text");
     }
 
     public void SetLife(int lifeNum)
     {
-        m_ScoreText.text = lifeNum.ToString();
+        m_ChancesText.text = lifeNum.ToString();
     }
 }

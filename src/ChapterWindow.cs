@@ -240,7 +240,7 @@ public class ChapterWindow : BaseWindow
     void InitItem(GameObject go)
     {
         Transform _lock = go.transform.Find("Content/Lock");
-        Text startImage = go.transform.Find("Content/Score_Star/Star").GetComponent<Text>();
+        Text starText = go.transform.Find("Content/Score_Star/Star").GetComponent<Text>();
         ChapterItemInfo chapterInfo = go.GetComponent<ChapterItemInfo>();
         int i = chapterInfo.ID;
         GameData_mc.Chapter chapter = GameData_mc.g_chapters[i];
@@ -248,12 +248,12 @@ public class ChapterWindow : BaseWindow
         if (chapterInfo.chapter.isLocked == false)
         {
             _lock.gameObject.SetActive(false);
-            startImage.text = chapterInfo.chapter.starsGot.ToString() + "/" + chapterInfo.chapter.fullStar.ToString();
+            starText.text = chapterInfo.chapter.starsGot.ToString() + "/" + chapterInfo.chapter.fullStar.ToString();
         }
         else
         {
 			_lock.gameObject.SetActive(true);
-            startImage.text = string.Empty;
+            starText.text = string.Empty;
         }
     }
 
@@ -393,10 +393,10 @@ public class ChapterWindow : BaseWindow
             }
             SelectManager.instance.PlayUISound("select");
             go.transform.DOScale(1.1f, 0.2f);
-            Transform backgroud_unslected = go.transform.Find("BG/Deactived");
-            Transform backgroud_selected = go.transform.Find("BG/Actived");
-            backgroud_unslected.gameObject.SetActive(false);
-            backgroud_selected.gameObject.SetActive(true);
+            Transform background_unselected = go.transform.Find("BG/Deactived");
+            Transform background_selected = go.transform.Find("BG/Actived");
+            background_unselected.gameObject.SetActive(false);
+            background_selected.gameObject.SetActive(true);
             m_selectItem = go;
         }
     }
@@ -404,10 +404,10 @@ public class ChapterWindow : BaseWindow
     void UnSelect(GameObject go)
     {
         go.transform.DOScale(1f, 0.2f);
-        Transform backgroud_unslected = go.transform.Find("BG/Deactived");
-        Transform backgroud_selected = go.transform.Find("BG/Actived");
-        backgroud_unslected.gameObject.SetActive(true);
-        backgroud_selected.gameObject.SetActive(false);
+        Transform background_unselected = go.transform.Find("BG/Deactived");
+        Transform background_selected = go.transform.Find("BG/Actived");
+        background_unselected.gameObject.SetActive(true);
+        background_selected.gameObject.SetActive(false);
     }
 
     public void UnSelectAndOperate()

@@ -221,8 +221,8 @@ public class EndlessGameManager : MonoBehaviour
                     for (int i = 2; i < parts.Length - 3; i++)
                     {
                         temp[i - 2] = parts[i];
-                        string[] partss = temp[i - 2].Split(',');
-                        soccers[i - 2] = new IndividualSoccer(int.Parse(partss[0]), int.Parse(partss[1]), int.Parse(partss[2]));
+                        string[] subParts = temp[i - 2].Split(',');
+                        soccers[i - 2] = new IndividualSoccer(int.Parse(subParts[0]), int.Parse(subParts[1]), int.Parse(subParts[2]));
                     }
                     
                    

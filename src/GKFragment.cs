@@ -11,10 +11,10 @@ public class GKFragment : MonoBehaviour {
 		GetComponent<Rigidbody> ().AddForce (dir * Random.Range (14990, 15000));
 				
 		// The fragment is destroyed five seconds later.
-		Invoke ("RemoveForce", 5f);
+		Invoke ("DestroySelf", 5f);
 	}
 
-	void RemoveForce() {
+	void DestroySelf() {
 		Destroy(gameObject);
 	}
 }

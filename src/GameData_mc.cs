@@ -72,7 +72,7 @@ public class GameData_mc : MonoBehaviour
 
     /// <summary>
     /// Static initializers run in textual order. These must stay above g_chapters, or
-    /// GetChapeterIndo would read them as 0.
+    /// GetChapterInfo would read them as 0.
     /// </summary>
     private static int unlockForChapter_1 = 0;
     private static int unlockForChapter_2 = 8;
@@ -94,24 +94,24 @@ public class GameData_mc : MonoBehaviour
     /// </summary>
     public static GameData_mc.Level[] g_levels = new Level[]
         {
-            GetLevelIndo(1), GetLevelIndo(2), GetLevelIndo(3),
-            GetLevelIndo(4), GetLevelIndo(5), GetLevelIndo(6),
-            GetLevelIndo(7), GetLevelIndo(8), GetLevelIndo(9),
-            GetLevelIndo(10), GetLevelIndo(11), GetLevelIndo(12),
-            GetLevelIndo(13), GetLevelIndo(14), GetLevelIndo(15),
-            GetLevelIndo(16), GetLevelIndo(17), GetLevelIndo(18)
+            GetLevelInfo(1), GetLevelInfo(2), GetLevelInfo(3),
+            GetLevelInfo(4), GetLevelInfo(5), GetLevelInfo(6),
+            GetLevelInfo(7), GetLevelInfo(8), GetLevelInfo(9),
+            GetLevelInfo(10), GetLevelInfo(11), GetLevelInfo(12),
+            GetLevelInfo(13), GetLevelInfo(14), GetLevelInfo(15),
+            GetLevelInfo(16), GetLevelInfo(17), GetLevelInfo(18)
         };
     public static GameData_mc.Chapter[]	g_chapters = new Chapter[]
 		{
-			GetChapeterIndo(1), GetChapeterIndo(2),
-			GetChapeterIndo(3), GetChapeterIndo(4),
-			GetChapeterIndo(5), GetChapeterIndo(6)
+			GetChapterInfo(1), GetChapterInfo(2),
+			GetChapterInfo(3), GetChapterInfo(4),
+			GetChapterInfo(5), GetChapterInfo(6)
 		};
 	public static int starsGot;
 	
 	public static void GetAllData()
 	{
-		// starsGot is loaded first because GetChapeterIndo compares it with each chapter's unlock
+		// starsGot is loaded first because GetChapterInfo compares it with each chapter's unlock
 		// threshold.
 		if (PlayerPrefs.HasKey ("starsGot_headmaster"))
 		{
@@ -122,44 +122,44 @@ public class GameData_mc : MonoBehaviour
 			starsGot = 0;
 		}
 		
-		g_levels [0] = GetLevelIndo (1);
-		g_levels [1] = GetLevelIndo (2);
-		g_levels [2] = GetLevelIndo (3);
-		g_levels [3] = GetLevelIndo (4);
-		g_levels [4] = GetLevelIndo (5);
-		g_levels [5] = GetLevelIndo (6);
-		g_levels [6] = GetLevelIndo (7);
-		g_levels [7] = GetLevelIndo (8);
-		g_levels [8] = GetLevelIndo (9);
-		g_levels [9] = GetLevelIndo (10);
-		g_levels [10] = GetLevelIndo (11);
-		g_levels [11] = GetLevelIndo (12);
-		g_levels [12] = GetLevelIndo (13);
-		g_levels [13] = GetLevelIndo (14);
-		g_levels [14] = GetLevelIndo (15);
-		g_levels [15] = GetLevelIndo (16);
-		g_levels [16] = GetLevelIndo (17);
-		g_levels [17] = GetLevelIndo (18);
+		g_levels [0] = GetLevelInfo (1);
+		g_levels [1] = GetLevelInfo (2);
+		g_levels [2] = GetLevelInfo (3);
+		g_levels [3] = GetLevelInfo (4);
+		g_levels [4] = GetLevelInfo (5);
+		g_levels [5] = GetLevelInfo (6);
+		g_levels [6] = GetLevelInfo (7);
+		g_levels [7] = GetLevelInfo (8);
+		g_levels [8] = GetLevelInfo (9);
+		g_levels [9] = GetLevelInfo (10);
+		g_levels [10] = GetLevelInfo (11);
+		g_levels [11] = GetLevelInfo (12);
+		g_levels [12] = GetLevelInfo (13);
+		g_levels [13] = GetLevelInfo (14);
+		g_levels [14] = GetLevelInfo (15);
+		g_levels [15] = GetLevelInfo (16);
+		g_levels [16] = GetLevelInfo (17);
+		g_levels [17] = GetLevelInfo (18);
 		
-		g_chapters [0] = GetChapeterIndo (1);
-		g_chapters [1] = GetChapeterIndo (2);
-		g_chapters [2] = GetChapeterIndo (3);
-		g_chapters [3] = GetChapeterIndo (4);
-		g_chapters [4] = GetChapeterIndo (5);
-		g_chapters [5] = GetChapeterIndo (6);
+		g_chapters [0] = GetChapterInfo (1);
+		g_chapters [1] = GetChapterInfo (2);
+		g_chapters [2] = GetChapterInfo (3);
+		g_chapters [3] = GetChapterInfo (4);
+		g_chapters [4] = GetChapterInfo (5);
+		g_chapters [5] = GetChapterInfo (6);
 
 	}
 
 
     /// <summary>
-    /// These are shared scratch fields, overwritten by every GetLevelIndo and GetChapeterIndo call.
+    /// These are shared scratch fields, overwritten by every GetLevelInfo and GetChapterInfo call.
     /// Their values mean nothing between calls.
     /// </summary>
     private static int chapterID = 0, levelID = 0, levelStar = 0, chapterStar = 0;
     private static int unlockForChapter, levelFullStar;
 	private static bool chapterLocked, levelLocked;
 
-    private static GameData_mc.Level GetLevelIndo(int level)
+    private static GameData_mc.Level GetLevelInfo(int level)
     {
 		
 		if (level < 4) { chapterID = 1; }
@@ -191,7 +191,7 @@ public class GameData_mc : MonoBehaviour
 	/// <summary>
 	/// chapter must be 1 to 6. Larger values index past the end of g_levels.
 	/// </summary>
-	private static GameData_mc.Chapter GetChapeterIndo(int chapter)
+	private static GameData_mc.Chapter GetChapterInfo(int chapter)
 	{
 		// Sums the chapter's three levels. Example: chapter 2 uses indices 3, 4 and 5, which are
 		// levels 4 to 6.

@@ -902,14 +902,14 @@ public class GameManager : MonoBehaviour
                     case 9:
                     case 15:
 
-                        GameObject TBoard3 = (GameObject)Instantiate(m_Bucket);
-                        Boards.Add(TBoard3);
-                        int TX3 = (OutBoxes - 1) % 4;
-                        float TPosX3 = -44 + 25 * TX3 + Random.Range(0f, 7f);
-                        int TY3 = OutBoxes / 5;
-                        float TPosY3 = 9 + 18 * TY3;
-                        ShootTarget nowTarget3 = TBoard3.GetComponent<ShootTarget>();
-                        nowTarget3.InitShootTarget(new Vector3(TPosX3, TPosY3, 323), 50, 1, OutBoxes);
+                        GameObject TBoard = (GameObject)Instantiate(m_Bucket);
+                        Boards.Add(TBoard);
+                        int TX = (OutBoxes - 1) % 4;
+                        float TPosX = -44 + 25 * TX + Random.Range(0f, 7f);
+                        int TY = OutBoxes / 5;
+                        float TPosY = 9 + 18 * TY;
+                        ShootTarget nowTarget = TBoard.GetComponent<ShootTarget>();
+                        nowTarget.InitShootTarget(new Vector3(TPosX, TPosY, 323), 50, 1, OutBoxes);
 
                         break;
                     }

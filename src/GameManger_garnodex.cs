@@ -486,8 +486,8 @@ public class GameManger_garnodex : MonoBehaviour {
 			return;
 		}
 		
-		StringReader reader2 = new StringReader(m_asset.text);
-		while((s = reader2.ReadLine()) != null)
+		StringReader reader = new StringReader(m_asset.text);
+		while((s = reader.ReadLine()) != null)
 		{
 			if(s.Contains("level"))
 			{
@@ -537,7 +537,7 @@ public class GameManger_garnodex : MonoBehaviour {
 			}
 		}
 
-		reader2.Dispose();
+		reader.Dispose();
 	
 	}
 

@@ -5,11 +5,11 @@ using weldarex;
 
 public class LevelSetter : MonoBehaviour {
 
-    Text m_ScoreText;
+    Text m_LevelText;
 
     void Awake()
     {
-        m_ScoreText = transform.GetChildComponent<Text>("Text");
+        m_LevelText = transform.GetChildComponent<Text>("Text");
     }
 
 	// Use this for initialization
@@ -20,6 +20,6 @@ public class LevelSetter : MonoBehaviour {
 
     public void SetLevel(int Level)
     {
-        m_ScoreText.text = Level.ToString();
+        m_LevelText.text = Level.ToString();
     }
 }

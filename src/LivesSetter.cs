@@ -24,7 +24,7 @@ public class LivesSetter : MonoBehaviour {
     /// </summary>
     public void SetLife(int lifeNum)
     {
-        string temp = lifeNum.ToString();
+        string digits = lifeNum.ToString();
 
         foreach (var item in numSeg)
         {
@@ -33,9 +33,9 @@ public class LivesSetter : MonoBehaviour {
 
         // Filled from the last character backwards; more than two digits, or a minus sign, would
         // index past the array.
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < digits.Length; i++)
         {
-            numSeg[i].setChar(char.Parse(temp.Substring(temp.Length - i - 1, 1)));
+            numSeg[i].setChar(char.Parse(digits.Substring(digits.Length - i - 1, 1)));
         }
     }
 }

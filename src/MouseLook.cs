@@ -31,13 +31,13 @@ public class MouseLook : MonoBehaviour
 		if (this.axes == MouseLook.RotationAxes.MouseXAndY)
 		{
 			// Yaw is read back from the transform each frame, so it is unbounded.
-			float num = base.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * this.sensitivityX;
+			float rotationX = base.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * this.sensitivityX;
 			// Pitch is kept in rotationY and clamped there, because localEulerAngles wraps into
 			// 0..360 and cannot be clamped directly.
 			this.rotationY += Input.GetAxis("Mouse Y") * this.sensitivityY;
 			this.rotationY = Mathf.Clamp(this.rotationY, this.minimumY, this.maximumY);
 			// Pitch is negated so that moving the mouse up tilts the view up; roll is always zero.
-			base.transform.localEulerAngles = new Vector3(-this.rotationY, num, 0f);
+			base.transform.localEulerAngles = new Vector3(-this.rotationY, rotationX, 0f);
 		}
 		else if (this.axes == MouseLook.RotationAxes.MouseX)
 		{

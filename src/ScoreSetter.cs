@@ -18,13 +18,13 @@ public class ScoreSetter : MonoBehaviour {
     {
         string score = Score.ToString();
         m_ScoreText.text = score;
-        string Temp = string.Empty;
+        string padded = string.Empty;
         for (int i = 0; i < 5 - score.Length; i++)
         {
-            Temp += "0";
+            padded += "0";
         }
-        Temp += score;
-        m_ScoreText.text = Temp;
+        padded += score;
+        m_ScoreText.text = padded;
     }
 	
 }

@@ -5,7 +5,7 @@ public class StaticTarget : MonoBehaviour {
     private xmAudioCtrl m_audioCtrl;
 	public Vector3 centerPosition;
 	public int score;
-    private Vector3 position = new Vector3(0, 20, 0);
+    private Vector3 popupOffset = new Vector3(0, 20, 0);
 
     void Awake()
 	{
@@ -28,6 +28,6 @@ public class StaticTarget : MonoBehaviour {
         m_audioCtrl.PlaySoundWithVol("HitWood_" + Random.Range(1, 3), 1f);
         GameManger_garnodex.m_Instance.AddScore(score);
         // The score popup appears 20 units above the target centre.
-        AddScoreManager.m_Instance.AddScore(score, centerPosition + position);
+        AddScoreManager.m_Instance.AddScore(score, centerPosition + popupOffset);
     }
 }

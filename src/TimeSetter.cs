@@ -23,16 +23,16 @@ public class TimeSetter : MonoBehaviour {
     /// </summary>
     public void SetLife(int lifeNum)
     {
-        string temp = lifeNum.ToString();
+        string digits = lifeNum.ToString();
 
         foreach (var item in numSeg)
         {
             item.setChar('0');
         }
 
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < digits.Length; i++)
         {
-            numSeg[i].setChar(char.Parse(temp.Substring(temp.Length - i - 1, 1)));
+            numSeg[i].setChar(char.Parse(digits.Substring(digits.Length - i - 1, 1)));
         }
     }
 }
