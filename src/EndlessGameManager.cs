@@ -70,7 +70,7 @@ public class EndlessGameManager : MonoBehaviour
 
     public Transform screenCanvas;
 
-	public UnityEngine.UI.Image screen;
+	public Image screen;
     private int bestScore;
     public int totalSoccer;
     private int nextSoccer;
@@ -89,7 +89,7 @@ public class EndlessGameManager : MonoBehaviour
 		// Game time runs 25 percent fast, which also speeds every Invoke, WaitForSeconds and
 		// deltaTime-based fade in this scene.
 		Time.timeScale = 1.25f;
-		screen = UICameraManager.m_Instance.transform.FindChildByName ("fadeAway").GetComponent<UnityEngine.UI.Image> ();
+		screen = UICameraManager.m_Instance.transform.FindChildByName ("fadeAway").GetComponent<Image> ();
         screenCanvas = GameObject.Find("screenCanvas").transform;
         L1 = screenCanvas.FindChild("L1").GetComponent<Text>();
         L2 = screenCanvas.FindChild("L2").GetComponent<Text>();

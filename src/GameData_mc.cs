@@ -92,7 +92,7 @@ public class GameData_mc : MonoBehaviour
     /// Levels 1 to 18, three per chapter. g_levels must be built before g_chapters, because chapter
     /// stars are summed from it.
     /// </summary>
-    public static GameData_mc.Level[] g_levels = new Level[]
+    public static Level[] g_levels = new Level[]
         {
             GetLevelInfo(1), GetLevelInfo(2), GetLevelInfo(3),
             GetLevelInfo(4), GetLevelInfo(5), GetLevelInfo(6),
@@ -101,7 +101,7 @@ public class GameData_mc : MonoBehaviour
             GetLevelInfo(13), GetLevelInfo(14), GetLevelInfo(15),
             GetLevelInfo(16), GetLevelInfo(17), GetLevelInfo(18)
         };
-    public static GameData_mc.Chapter[]	g_chapters = new Chapter[]
+    public static Chapter[]	g_chapters = new Chapter[]
 		{
 			GetChapterInfo(1), GetChapterInfo(2),
 			GetChapterInfo(3), GetChapterInfo(4),
@@ -159,7 +159,7 @@ public class GameData_mc : MonoBehaviour
     private static int unlockForChapter, levelFullStar;
 	private static bool chapterLocked, levelLocked;
 
-    private static GameData_mc.Level GetLevelInfo(int level)
+    private static Level GetLevelInfo(int level)
     {
 		
 		if (level < 4) { chapterID = 1; }
@@ -185,13 +185,13 @@ public class GameData_mc : MonoBehaviour
 		else if (PlayerPrefs.HasKey("levelStatus_" + level.ToString())) { levelLocked = false; }
 		else { levelLocked = true; }
 		
-        return new GameData_mc.Level(chapterID, levelID, levelStar, levelLocked);
+        return new Level(chapterID, levelID, levelStar, levelLocked);
     }
 
 	/// <summary>
 	/// chapter must be 1 to 6. Larger values index past the end of g_levels.
 	/// </summary>
-	private static GameData_mc.Chapter GetChapterInfo(int chapter)
+	private static Chapter GetChapterInfo(int chapter)
 	{
 		// Sums the chapter's three levels. Example: chapter 2 uses indices 3, 4 and 5, which are
 		// levels 4 to 6.
@@ -214,7 +214,7 @@ public class GameData_mc : MonoBehaviour
 		// A "levelUnlocked_N" key opens the chapter regardless of stars.
 		if (PlayerPrefs.HasKey("levelUnlocked_" + chapter.ToString())) { chapterLocked = false; }
 		
-		return new GameData_mc.Chapter(chapter, chapterLocked, chapterStar, unlockForChapter, levelFullStar);
+		return new Chapter(chapter, chapterLocked, chapterStar, unlockForChapter, levelFullStar);
 
 	}
 	

@@ -10,7 +10,7 @@ public class MouseLook : MonoBehaviour
 		MouseY = 2
 	}
 
-	public MouseLook.RotationAxes axes;
+	public RotationAxes axes;
 
 	public float sensitivityX = 8f;
 
@@ -28,7 +28,7 @@ public class MouseLook : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.axes == MouseLook.RotationAxes.MouseXAndY)
+		if (this.axes == RotationAxes.MouseXAndY)
 		{
 			// Yaw is read back from the transform each frame, so it is unbounded.
 			float rotationX = base.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * this.sensitivityX;
@@ -39,7 +39,7 @@ public class MouseLook : MonoBehaviour
 			// Pitch is negated so that moving the mouse up tilts the view up; roll is always zero.
 			base.transform.localEulerAngles = new Vector3(-this.rotationY, rotationX, 0f);
 		}
-		else if (this.axes == MouseLook.RotationAxes.MouseX)
+		else if (this.axes == RotationAxes.MouseX)
 		{
 			base.transform.Rotate(0f, Input.GetAxis("Mouse X") * this.sensitivityX, 0f);
 		}

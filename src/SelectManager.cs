@@ -17,7 +17,7 @@ public class SelectManager : MonoBehaviour {
 	Ray aray;
 	RaycastHit ahit = new RaycastHit ();
 	public GameObject m_target;
-	public UnityEngine.UI.Image m_TargetImgNode;
+	public Image m_TargetImgNode;
 	float FillTime;
 
 	public GameObject m_mainObj;

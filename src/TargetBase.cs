@@ -10,7 +10,7 @@ public class TargetBase : MonoBehaviour
         Disabled
     }
     public Animator root;
-    public TargetBase.TargetStatus targetStatus;
+    public TargetStatus targetStatus;
     public int score;
     public float gap;
     public xmAudioCtrl m_audioCtrl;

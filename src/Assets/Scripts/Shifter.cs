@@ -13,7 +13,7 @@ namespace Assets.Scripts
 
         public float distance;
         public float time;
-        public Shifter.shifterDirection direction;
+        public shifterDirection direction;
         public Transform point;
 
         private float timer;
@@ -30,7 +30,7 @@ namespace Assets.Scripts
             timer = 0f;
             targetTime = time;
             originalPosition = Vector3.zero;
-            if (direction == Shifter.shifterDirection.left)
+            if (direction == shifterDirection.left)
             {
                 // Offsets are along local Y despite the left/right naming, e.g. distance 5 moves
                 // the point to (0,5,0).
@@ -49,15 +49,15 @@ namespace Assets.Scripts
         private void Reverse()
         {
             originalPosition = targetPosition;
-            if (direction == Shifter.shifterDirection.left)
+            if (direction == shifterDirection.left)
             {
-                direction = Shifter.shifterDirection.right;
+                direction = shifterDirection.right;
                 targetPosition = new Vector3(0, -distance, 0);
                 
             }
             else
             {
-                direction = Shifter.shifterDirection.left;
+                direction = shifterDirection.left;
                 targetPosition = new Vector3(0, distance, 0);
             }
         }
