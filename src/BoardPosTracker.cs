@@ -39,12 +39,12 @@ public class BoardPosTracker : MonoBehaviour {
         // The P, Q and O keys start the scaling coroutines by hand.
         if (Input.GetKeyDown(KeyCode.P))
         {
-            AimScaleToPonit(0.3f);
+            AimScaleToPoint(0.3f);
         }
 
         if (Input.GetKeyDown(KeyCode.Q))
         {
-            ScoreScaleToPonit(0.5f);
+            ScoreScaleToPoint(0.5f);
         }
 
         if (Input.GetKeyDown(KeyCode.O))
@@ -54,12 +54,12 @@ public class BoardPosTracker : MonoBehaviour {
 
     }
 
-    public void AimScaleToPonit(float percent)
+    public void AimScaleToPoint(float percent)
     {
         StartCoroutine(AimScaleToPos(percent));
     }
 
-    public void ScoreScaleToPonit(float percent)
+    public void ScoreScaleToPoint(float percent)
     {
         StartCoroutine(ScoreScaleToPos(percent));
     }

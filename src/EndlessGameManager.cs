@@ -15,15 +15,15 @@ public class EndlessGameManager : MonoBehaviour
 
     public struct IndividualSoccer
     {
-        public int spawnPonit;
+        public int spawnPoint;
         public int spawnTime;
-        public int soccreType;
+        public int soccerType;
 
-        public IndividualSoccer(int spawnPonit, int spawnTime, int soccreType)
+        public IndividualSoccer(int spawnPoint, int spawnTime, int soccerType)
         {
-            this.spawnPonit = spawnPonit;
+            this.spawnPoint = spawnPoint;
             this.spawnTime = spawnTime;
-            this.soccreType = soccreType;
+            this.soccerType = soccerType;
         }
     }
 
@@ -165,7 +165,7 @@ public class EndlessGameManager : MonoBehaviour
         // increasing spawnTime or later balls never fire.
         if (time == soccers[nextSoccer].spawnTime)
         {
-            GameManager.Instance.BallInit(soccers[nextSoccer].spawnPonit, soccers[nextSoccer].soccreType);
+            GameManager.Instance.BallInit(soccers[nextSoccer].spawnPoint, soccers[nextSoccer].soccerType);
             // Shows balls left after this one, e.g. 10 total with index 0 kicked shows 9.
             ball.text = (totalSoccer - nextSoccer - 1).ToString();
             nextSoccer++;

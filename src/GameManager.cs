@@ -361,12 +361,12 @@ public class GameManager : MonoBehaviour
         if (PlayerScore < 2000)
         {
             m_audioCtrl.PlaySound("GameOver");
-            UIManager.Instance.leveltextP.SetLeveText("Game Over\n Score: " + PlayerScore.ToString());
+            UIManager.Instance.leveltextP.SetLevelText("Game Over\n Score: " + PlayerScore.ToString());
         }
         else
         {
             m_audioCtrl.PlaySound("HighScore");
-            UIManager.Instance.leveltextP.SetLeveText("High Score!\n Score: " + PlayerScore.ToString());
+            UIManager.Instance.leveltextP.SetLevelText("High Score!\n Score: " + PlayerScore.ToString());
         }
         // Score and level are cleared before the scene reload. The court game uses build index 1
         // and the road game uses index 2.
@@ -1091,15 +1091,15 @@ public class GameManager : MonoBehaviour
 		{
 			// The bar shows progress inside the current level. On level 2 a score of 575 gives
 			// (575 - 450) / (700 - 450) = 0.5.
-			BoardPosTracker.instance.ScoreScaleToPonit((float)PlayerScore / m_AimScores [GameLevel]);
+			BoardPosTracker.instance.ScoreScaleToPoint((float)PlayerScore / m_AimScores [GameLevel]);
 		}
 		else if (GameLevel < 7)
 		{
-			BoardPosTracker.instance.ScoreScaleToPonit((float)(PlayerScore - m_AimScores[GameLevel - 1]) / (m_AimScores [GameLevel] - m_AimScores [GameLevel - 1]));
+			BoardPosTracker.instance.ScoreScaleToPoint((float)(PlayerScore - m_AimScores[GameLevel - 1]) / (m_AimScores [GameLevel] - m_AimScores [GameLevel - 1]));
 		}
 		else
 		{
-			BoardPosTracker.instance.ScoreScaleToPonit(1);
+			BoardPosTracker.instance.ScoreScaleToPoint(1);
 		}
 		// m_AimScores has 7 entries, index 0..6, so GameLevel must stay below 7 before it is used
 		// as an index.
@@ -1152,7 +1152,7 @@ public class GameManager : MonoBehaviour
 
         yield return new WaitForSeconds(2);
 
-		BoardPosTracker.instance.AimScaleToPonit(1);
+		BoardPosTracker.instance.AimScaleToPoint(1);
 		UIManager.Instance.GotoBlack ();
 		yield return new WaitForSeconds (1);
         GameLevel++;
@@ -1171,7 +1171,7 @@ public class GameManager : MonoBehaviour
 
         
 
-        UIManager.Instance.leveltextP.SetLeveText(string.Format("Level:{0}", GameLevel + 1));
+        UIManager.Instance.leveltextP.SetLevelText(string.Format("Level:{0}", GameLevel + 1));
         UIManager.Instance.levelP.SetLevel(GameLevel + 1);
 
         BoardInit();
@@ -1189,7 +1189,7 @@ public class GameManager : MonoBehaviour
 
 		UIManager.Instance.GotoWhite ();
 
-		UIManager.Instance.leveltextP.SetLeveText(string.Empty);
+		UIManager.Instance.leveltextP.SetLevelText(string.Empty);
 
         IsInBlack = false;
     }

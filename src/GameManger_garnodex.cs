@@ -15,15 +15,15 @@ public class GameManger_garnodex : MonoBehaviour {
 	public static  GameManger_garnodex m_Instance;
 	public struct IndividualSoccer
 	{
-		public int spawnPonit;
+		public int spawnPoint;
 		public int spawnTime;
-		public int soccreType;
+		public int soccerType;
 
-		public IndividualSoccer(int spawnPonit, int spawnTime, int soccreType)
+		public IndividualSoccer(int spawnPoint, int spawnTime, int soccerType)
 		{
-			this.spawnPonit = spawnPonit;
+			this.spawnPoint = spawnPoint;
 			this.spawnTime = spawnTime;
-			this.soccreType = soccreType;
+			this.soccerType = soccerType;
 		}
 	};
 
@@ -336,7 +336,7 @@ public class GameManger_garnodex : MonoBehaviour {
 		time++;
 		if (time == soccers[nextSoccer].spawnTime)
 		{
-			GameManager.Instance.BallInit(soccers[nextSoccer].spawnPonit,soccers[nextSoccer].soccreType);
+			GameManager.Instance.BallInit(soccers[nextSoccer].spawnPoint,soccers[nextSoccer].soccerType);
 			if(ballLeft > 0)
 				ballLeft--;
 			else

@@ -16,7 +16,7 @@ public class LevelTextPanel : MonoBehaviour {
         myLevelText.text = string.Empty;
     }
 
-    public void SetLeveText(string NewLevelText)
+    public void SetLevelText(string NewLevelText)
     {
         myLevelText.text = NewLevelText;
     }

@@ -146,7 +146,7 @@ public class SelectManager : MonoBehaviour {
 	/// <summary>
 	/// Always passes state 1, which the windows' handlers treat as activating the button.
 	/// </summary>
-	public void TapExcute(UnityAction<GameObject,int> act, GameObject go)
+	public void TapExecute(UnityAction<GameObject,int> act, GameObject go)
 	{
 		act.Invoke (go, 1);
 	}
@@ -531,7 +531,7 @@ public class SelectManager : MonoBehaviour {
 	}
 	/// <summary>
 	/// FillTime is never assigned in this class, so it stays 0 and every gaze hit passes state 0
-	/// (highlight); state 1 comes only through TapExcute.
+	/// (highlight); state 1 comes only through TapExecute.
 	/// </summary>
 	void AddTime(UnityAction<GameObject, int> act, GameObject go) 
 	{

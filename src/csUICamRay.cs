@@ -12,7 +12,7 @@ public class csUICamRay : MonoBehaviour
     Ray aray;
     RaycastHit ahit;
     float RangeTop = 1.87f;
-    float RangeButtom = -1.82f;
+    float RangeBottom = -1.82f;
     float RangeLeft = -1.23f;
     float RangeRight = 1.10f;
     public Image m_TargetImg;
