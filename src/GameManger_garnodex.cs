@@ -473,7 +473,7 @@ public class GameManger_garnodex : MonoBehaviour {
 	public void GetAllLevelDataByName(string fileName)
 	{
 		string fileUrl ="Texts/" + fileName;
-		string s = string.Empty;
+		string line = string.Empty;
 		
 		if(m_asset == null ||(!m_asset.name.Equals(fileName)))
 			m_asset = Resources.Load(fileUrl) as TextAsset;
@@ -487,30 +487,30 @@ public class GameManger_garnodex : MonoBehaviour {
 		}
 		
 		StringReader reader = new StringReader(m_asset.text);
-		while((s = reader.ReadLine()) != null)
+		while((line = reader.ReadLine()) != null)
 		{
-			if(s.Contains("level"))
+			if(line.Contains("level"))
 			{
 				//split the data
-				string[] s1 = s.Split(';');
-				int level = int.Parse(s1[1]);
+				string[] parts = line.Split(';');
+				int level = int.Parse(parts[1]);
 				if(level == this.level)
 				{
 					//Get all footballs in this level
 					int i = 0;
-					string[] s2 = new string[100];
-					for(i = 2; i<s1.Length-3; i++)
+					string[] temp = new string[100];
+					for(i = 2; i<parts.Length-3; i++)
 					{
-						s2[i-2] = s1[i];
+						temp[i-2] = parts[i];
 						//data of individual football
-						string[] s3 = s2[i-2].Split(',');
-						soccers[i-2] = new IndividualSoccer(int.Parse(s3[0]), int.Parse(s3[1]), int.Parse(s3[2]));
+						string[] subParts = temp[i-2].Split(',');
+						soccers[i-2] = new IndividualSoccer(int.Parse(subParts[0]), int.Parse(subParts[1]), int.Parse(subParts[2]));
 						totalSoccer++;
 					}
 
-					scoreForStar_1 = int.Parse(s1[s1.Length-3]);
-					scoreForStar_2 = int.Parse(s1[s1.Length-2]);
-					scoreForStar_3 = int.Parse(s1[s1.Length-1]);
+					scoreForStar_1 = int.Parse(parts[parts.Length-3]);
+					scoreForStar_2 = int.Parse(parts[parts.Length-2]);
+					scoreForStar_3 = int.Parse(parts[parts.Length-1]);
 				}
 			}
 		}
